@@ -1,0 +1,27 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Sets the TextMeshPro text from the key when it is translated. Otherwise the existing text stays.
+/// </summary>
+public class UIText : MonoBehaviour {
+    [SerializeField]string key;
+    void Start () {
+        GetTextLanguage();
+    }
+
+    /// <summary>
+    /// This is public so the text can be refreshed when the language changes.
+    /// </summary>
+    public void GetTextLanguage()
+    {
+        if(!string.IsNullOrEmpty(key))
+        {
+           string temp= LanguageManager.Instance.LanguageSetUIText(key);
+            if(!string.IsNullOrEmpty(temp))
+            {
+                this.GetComponent<TextMeshProUGUI>().text = temp;
+            }
+        }
+    }
+}
