@@ -1,7 +1,7 @@
 using System.Collections; using System.Collections.Generic; using UnityEngine;
 
 /// <summary>
-/// Listens for light setting clicks only while enabled; the handler just logs for now.
+/// Listens for light setting clicks only while enabled; the handler shows the skybox while the light is on.
 /// </summary>
 public class EnvironmentManager : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class EnvironmentManager : MonoBehaviour
 
     void LightSettingChanged(params object[] args) 
     {
-        Debug.Log("abc todo 切换灯光");
+        skybox.SetActive(SettingStatusManager.GetInstance().LightStatus);
     }
 
 }

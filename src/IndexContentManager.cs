@@ -126,7 +126,7 @@ public class IndexContentManager : MonoBehaviour
                 VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.RefreshScrollbar);
             }
         }
-        string json = JsonUtility.ToJson(HistroyPlayListManager.GetInstance().historyPlayList.videoList);
+        string json = JsonUtility.ToJson(HistroyPlayListManager.GetInstance().historyPlayList);
         //创建json文件
         FileLoad.CreateOrWriteConfigFile(Application.persistentDataPath, "HistroyPlayList.json", json);
     }

@@ -17,6 +17,7 @@ public class Texture2DCtl : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.ChangeVideoDriveType, Change2DDisplay);
     }
 
     // Update is called once per frame
@@ -45,5 +46,6 @@ public class Texture2DCtl : MonoBehaviour
 
     private void OnDestroy()
     {
+        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.ChangeVideoDriveType, Change2DDisplay);
     }
 }

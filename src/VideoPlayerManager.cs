@@ -1115,7 +1115,7 @@ public class VideoPlayerManager : MonoBehaviour
                 }
                 else
                 {
-                    umpMediaPlayer.Position = umpMediaPlayer.Length - 1000f / umpMediaPlayer.Length;
+                    umpMediaPlayer.Position = 1 - 1000f / umpMediaPlayer.Length;
                 }
             }
         }
@@ -1172,7 +1172,7 @@ public class VideoPlayerManager : MonoBehaviour
                     }
                     else
                     {
-                        umpMediaPlayer.Position = umpMediaPlayer.Length - 1000f / umpMediaPlayer.Length;
+                        umpMediaPlayer.Position = 1 - 1000f / umpMediaPlayer.Length;
                     }
                 }
                 else
@@ -1184,8 +1184,8 @@ public class VideoPlayerManager : MonoBehaviour
                     }
                     else
                     {
-                        umpMediaPlayer.Position = umpMediaPlayer.Length - 1000f / umpMediaPlayer.Length;
-                        videoTimeSlider.value = umpMediaPlayer.Length - 1000f / umpMediaPlayer.Length;
+                        umpMediaPlayer.Position = 1 - 1000f / umpMediaPlayer.Length;
+                        videoTimeSlider.value = 1 - 1000f / umpMediaPlayer.Length;
                     }
 
                     SetPauseVideoTimeText();
