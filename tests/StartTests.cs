@@ -28,3 +28,24 @@ public class SettingsFileTests : SceneTest
         return LocalSettingManager.GetInstance().setting;
     }
 }
+
+public class StartTests : SceneTest
+{
+    [Fact]
+    public void FirstStartWritesFilesShowsEnglishTextsEmptyStateAndHidesTheLogo()
+    {
+        Start();
+        Assert.True(File.Exists(Path.Combine(dataPath, "Settings.json")));
+        Assert.Equal("{\"videoList\":[]}", History);
+        Assert.Equal("Version 0.2.6", Find<UnityEngine.UI.Text>("UI/CanvasMain/Version").text);
+        Assert.Equal("Playlist", Find<TMPro.TextMeshProUGUI>("UI/CanvasMain/Title").text);
+        Assert.True(Find("UI/CanvasIndex/AddCenter").activeSelf);
+        Assert.False(Find("UI/CanvasIndex/Add").activeSelf);
+        Assert.True(Find("UI/CanvasIndex/IndexContent/NullText").activeSelf);
+        Assert.True(Find("UI/CanvasMain/TipsText1").activeSelf);
+        Assert.True(Find("UI/CanvasMain/Loading/Logo").activeSelf);
+        Seconds(3.5f);
+        Assert.False(Find("UI/CanvasMain/Loading").activeSelf);
+        NoScriptErrors();
+    }
+}

@@ -109,7 +109,7 @@ namespace UnityEngine
         /// <summary>Reads Resources/&lt;path&gt;.txt beside the assembly (src/Resources copied at build); null when absent.</summary>
         public static T Load<T>(string path) where T : Object
         {
-            string file = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources", path + ".txt");
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", path + ".txt");
             if (typeof(T) != typeof(TextAsset) || !File.Exists(file)) return null;
             return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) } as T;
         }
