@@ -159,7 +159,7 @@ public static class MainScene
 
         GameObject canvasMain = Obj("CanvasMain", ui);
         Add<CanvasMainManager>(canvasMain, ("tipsText1", Obj("TipsText1", canvasMain)), ("tipsText2", Obj("TipsText2", canvasMain)),
-            ("toaskAngleUI", Obj("ToaskAngle", canvasMain)));
+            ("toaskAngleUI", Obj("ToaskAngle", canvasMain, false)));
         GameObject version = Obj("Version", canvasMain);
         Add<Text>(version);
         Add<VersionUI>(version);
@@ -181,9 +181,9 @@ public static class MainScene
             allSelect = Beating("AllSelect"), addCenter = Beating("AddCenter");
         GameObject delete = Obj("Delete", canvasIndex);
         Add<TextMeshProUGUI>(Obj("Text", ColliderButton("Inner", delete).gameObject));
-        GameObject enterPanel = Obj("EnterPanel", canvasIndex), maskPanel = Obj("MaskPanel", canvasIndex);
-        GameObject cleanButton = Obj("CleanButton", canvasIndex), cleanBg = Obj("CleanBg", canvasIndex);
-        GameObject videoListPanelMask = Obj("VideoListPanelMask", canvasIndex);
+        GameObject enterPanel = Obj("EnterPanel", canvasIndex, false), maskPanel = Obj("MaskPanel", canvasIndex, false);
+        GameObject cleanButton = Obj("CleanButton", canvasIndex), cleanBg = Obj("CleanBg", canvasIndex, false);
+        GameObject videoListPanelMask = Obj("VideoListPanelMask", canvasIndex, false);
         IndexContentManager indexContentManager = Add<IndexContentManager>(indexContent, ("content", content), ("videoPrefab", videoRow),
             ("addBtnObj", addCenter), ("scrollbar", scrollbar), ("buttonSwitchUp", up), ("buttonSwitchDown", down));
         Add<PlayListSettingManager>(canvasIndex, ("addBtnObj", addButton), ("editorBtnObj", editorButton), ("cancelBtnObj", cancelButton),
@@ -202,7 +202,7 @@ public static class MainScene
         Add<Image>(handle);
         Set(videoTimeSlider, ("handleRect", (RectTransform)handle.transform));
         Set(videoPlayerManager, ("videoTimeSlider", videoTimeSlider));
-        GameObject selectTime = Obj("SelectTime", timeSlider);
+        GameObject selectTime = Obj("SelectTime", timeSlider, false);
         Add<Text>(Obj("Text", selectTime));
         Add<VedioTimeSliderManager>(timeSlider, ("selectTime", selectTime), ("video", videoPlayerManager), ("slider", videoTimeSlider),
             ("sliderTrigger", Add<EventTrigger>(timeSlider)));
@@ -231,7 +231,7 @@ public static class MainScene
             ("settingMessagePointerListener", Add<PointerEnterListener>(voicePanel)), ("videoPlayManager", videoPlayerManager), ("valueUIBtnCollider", voiceSteps));
 
         GameObject speed = Obj("Speed", canvasSettings);
-        GameObject speedPanel = Obj("SpeedPanel", speed);
+        GameObject speedPanel = Obj("SpeedPanel", speed, false);
         TextMeshProUGUI[] speedTexts = new TextMeshProUGUI[5];
         for (int i = 0; i < 5; i++) speedTexts[i] = Add<TextMeshProUGUI>(Obj("Speed" + i, speedPanel));
         Add<SpeedSetting>(speed, ("videoPlayManager", videoPlayerManager), ("umpMediaPlayer", ump), ("bg", speedPanel),
@@ -250,7 +250,7 @@ public static class MainScene
             Add<Image>(button);
             modeButtons.Add(Add<PlayerUIButton>(button));
         }
-        GameObject modePanel = Obj("ModePanel", mode);
+        GameObject modePanel = Obj("ModePanel", mode, false);
         Add<ModelSetting>(mode, ("playerButtons", modeButtons), ("spritesNormal", new List<Sprite>(Sprites("ModeNormal", 12))),
             ("spritesHighlight", new List<Sprite>(Sprites("ModeHighlight", 12))), ("spritesUsed", new List<Sprite>(Sprites("ModeUsed", 12))),
             ("settingMessage", modePanel), ("settingMessagePointerListener", Add<PointerEnterListener>(modePanel)), ("screen2D", displayUGUI),
@@ -267,7 +267,7 @@ public static class MainScene
         Add<Image>(lightButton);
         Slider lightSlider = null;
         GameObject bright = Obj("Bright", canvasSettings);
-        GameObject brightPanel = Obj("BrightPanel", bright);
+        GameObject brightPanel = Obj("BrightPanel", bright, false);
         Add<BrightSetting>(bright, ("settingMessage", brightPanel), ("csm", brightMaskManager), ("settingCollider", Add<BoxCollider>(bright)),
             ("slider", Add<Slider>(Obj("BrightSlider", bright))));
 

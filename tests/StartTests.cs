@@ -49,3 +49,72 @@ public class StartTests : SceneTest
         NoScriptErrors();
     }
 }
+
+public class LanguageTests : SceneTest
+{
+    [Theory]
+    [InlineData(SystemLanguage.ChineseTraditional, "版本号：0.2.6")]
+    [InlineData(SystemLanguage.Korean, "버전 0.2.6")]
+    [InlineData(SystemLanguage.Unknown, "Version 0.2.6")]
+    public void TextsComeFromTheSystemLanguageWithEnglishForOthers(SystemLanguage language, string version)
+    {
+        Application.systemLanguage = language;
+        Start();
+        Assert.Equal(version, Find<UnityEngine.UI.Text>("UI/CanvasMain/Version").text);
+    }
+}
+
+public class ReturnAndQuitTests : SceneTest
+{
+    static void Return()
+    {
+        Input.PressKey(KeyCode.Escape);
+        Frames(1);
+    }
+
+    [Fact]
+    public void ReturnOpensAndClosesTheQuitPanelAndQuitSavesHistoryAndSettings()
+    {
+        Start();
+        Return();
+        Assert.True(Find("UI/QuitPanel").activeSelf);
+        Assert.True(Find("UI/CanvasSettings/SettingPanelMask").activeSelf);
+        Return();
+        Assert.False(Find("UI/QuitPanel").activeSelf);
+
+        File.Delete(Path.Combine(dataPath, "HistroyPlayList.json"));
+        File.Delete(Path.Combine(dataPath, "Settings.json"));
+        Find<UIAboutManagr>("UI").QuitApp();
+        Assert.True(Engine.QuitRequested);
+        Assert.True(File.Exists(Path.Combine(dataPath, "HistroyPlayList.json")));
+        Engine.SendAll("OnApplicationQuit");
+        Assert.True(File.Exists(Path.Combine(dataPath, "Settings.json")));
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void ReturnUndoesFollowHeadEditModeAndRecenterInOnePressBeforeQuitting()
+    {
+        SaveHistory(Video(Path.Combine(videos, "a.mp4")));
+        Start();
+        Find<SettingsManager>("UI/CanvasSettings/Settings").OnClickAngleSetting();
+        Find<PlayListSettingManager>("UI/CanvasIndex").OnEditorClick();
+        Find<SettingsManager>("UI/CanvasSettings/Settings").OnResetCenterClick();
+        Frames(1);
+        Assert.True(Find<UnityEngine.UI.Image>("UI/CanvasSettings/Settings/Progress").enabled);
+        Return();
+        Assert.False(SettingStatusManager.GetInstance().AngleStatus);
+        Assert.False(PlayListSettingManager.InEditorState);
+        Assert.False(SettingStatusManager.GetInstance().ReSetUiPostion);
+        Assert.False(Find<UnityEngine.UI.Image>("UI/CanvasSettings/Settings/Progress").enabled);
+        Assert.False(Find("UI/QuitPanel").activeSelf);
+
+        Find<PlayListSettingManager>("UI/CanvasIndex").OnEditorClick();
+        Rows[0].OnButtonClick();
+        Find<PlayListSettingManager>("UI/CanvasIndex").OnShowEnterPanel();
+        Return();
+        Assert.False(Find("UI/CanvasIndex/EnterPanel").activeSelf);
+        Assert.True(PlayListSettingManager.InEditorState);
+        NoScriptErrors();
+    }
+}
