@@ -815,9 +815,9 @@ public class FileListManager : MonoBehaviour
         else if (depth == 1)
         {
             ClearValrevioFiles();
+            searchThread.Abort();
             SelectedVideos();
             depth = 0;
-            searchThread.Abort();
         }
 
         if (VideoPlayerManager.Instance.CurrentVideoDriveType == PlayDriveType.AVPRO &&
