@@ -75,7 +75,7 @@ namespace RenderHeads.Media.AVProVideo
         public void AddPausedEvent(UnityAction action) { pausedEvents.Add(action); }
         public void AddStopEvent(UnityAction action) { stopEvents.Add(action); }
 
-        class Player : MediaClock, IMediaControl, IMediaInfo
+        public class Player : MediaClock, IMediaControl, IMediaInfo
         {
             public float volume = 1f;
             public void SetVolume(float v) { volume = v; }
