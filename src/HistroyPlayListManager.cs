@@ -67,6 +67,7 @@ public class HistroyPlayListManager
             // history is lost.
             File.Delete(Application.persistentDataPath + "/" + "HistroyPlayList.json");
             content = "{\"videoList\":[]}";
+            historyPlayList = JsonUtility.FromJson<ValrevioVideoPlayerFileList>(content);
             needRecreate = true;
         }
 

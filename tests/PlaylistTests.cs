@@ -179,4 +179,22 @@ public class PlaylistTests : SceneTest
         Assert.Contains("\"lastTime\":\"00:00:00\"", History.Replace(" ", ""));
         NoScriptErrors();
     }
+
+    [Fact]
+    public void DeletedEntriesAreGoneAtTheNextStartAndAnUnreadableHistoryIsReplaced()
+    {
+        string a = Video(Path.Combine(videos, "a.mp4"));
+        File.WriteAllText(Path.Combine(dataPath, "HistroyPlayList.json"), "{\"videoList\":[{\"videoName\":\"gone.mp4\",\"videoPath\":\"" + a
+            + "x\",\"videoTime\":\"0\",\"playStatus\":\"0\",\"lastTime\":\"0\",\"isDelete\":\"1\",\"fileType\":2},{\"videoName\":\"a.mp4\",\"videoPath\":\""
+            + a + "\",\"videoTime\":\"0\",\"playStatus\":\"0\",\"lastTime\":\"0\",\"isDelete\":\"0\",\"fileType\":2}]}");
+        Assert.Equal(new[] { a }, HistroyPlayListManager.GetInstance().historyPlayList.videoList.Select(v => v.videoPath));
+
+        HistroyPlayListManager.instance = null;
+        File.WriteAllText(Path.Combine(dataPath, "HistroyPlayList.json"), "{ broken");
+        Start();
+        Assert.Empty(Rows);
+        Assert.True(Find("UI/CanvasIndex/AddCenter").activeSelf);
+        Assert.Equal("{\"videoList\":[]}", History);
+        NoScriptErrors();
+    }
 }
