@@ -106,7 +106,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>Reads Resources/&lt;path&gt;.txt beside the assembly (src/Resources copied at build); null when absent.</summary>
+        /// <summary>Reads Resources/&lt;path&gt;.txt in the program's folder (src/Resources copied at build); null when absent.</summary>
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", path + ".txt");

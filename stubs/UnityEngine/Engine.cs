@@ -32,7 +32,7 @@ namespace UnityEngine
             finally { loading = false; }
             List<MonoBehaviour> added = objects.SelectMany(go => go.m_Components).OfType<MonoBehaviour>().Where(mb => mb.m_Order >= first).ToList();
             added.Sort((a, b) => a.m_Order.CompareTo(b.m_Order));
-            foreach (MonoBehaviour mb in added) Wake(mb);
+            foreach (MonoBehaviour mb in added) if (!mb.m_Awoken) Wake(mb);
         }
 
         /// <summary>Marks a root object as a prefab: kept outside the scene, it receives no messages.</summary>
