@@ -47,7 +47,7 @@ public class AddFileTests : SceneTest
         Find<EventTrigger>("UI/FileList/EnterAdd").OnPointerClick(null);
         Assert.False(Find("UI/FileList").activeSelf);
         Assert.Equal(2, HistroyPlayListManager.GetInstance().historyPlayList.videoList.Count);
-        Assert.Contains("b.mkv", History);
+        Assert.Equal(2, JsonUtility.FromJson<ValrevioVideoPlayerFileList>(History).videoList.Count);
         Frames(3);
         Assert.Equal(2, Rows.Count);
         VideoPlayerManager player = VideoPlayerManager.Instance;
@@ -91,7 +91,7 @@ public class AddFileTests : SceneTest
         Start();
         Open();
         Row(sdCard).OnOpenBtnClick();
-        Assert.Single(Panel.allValrevioFileManagerList.Where(r => r.gameObject.activeSelf));
+        Assert.Single(Panel.allValrevioFileManagerList, r => r.gameObject.activeSelf);
         Input.PressKey(KeyCode.Escape);
         Frames(1);
         Scanned();
