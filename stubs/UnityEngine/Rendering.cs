@@ -47,13 +47,6 @@ namespace UnityEngine
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         public Material(string name) { this.name = name; }
-        public Material(Material source) : this(source.name)
-        {
-            foreach (var pair in source.floats) floats[pair.Key] = pair.Value;
-            foreach (var pair in source.textures) textures[pair.Key] = pair.Value;
-            mainTextureScale = source.mainTextureScale;
-            mainTextureOffset = source.mainTextureOffset;
-        }
 
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
@@ -68,18 +61,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
         Material own;
 
-        /// <summary>The renderer's own copy of its shared material, made on first use.</summary>
-        public Material material
-        {
-            get
-            {
-                if (own == null) own = sharedMaterial == null ? new Material("Default") : new Material(sharedMaterial);
-                return own;
-            }
-        }
+        /// <summary>The renderer's own material, made on first use.</summary>
+        public Material material { get { return own ?? (own = new Material(name)); } }
 
         public Material[] materials { get { return new[] { material }; } }
     }
