@@ -10,26 +10,12 @@ public class AddFileTests : SceneTest
 {
     static FileListManager Panel { get { return FileListManager.Instance; } }
 
-    /// <summary>Waits for the storage scan's thread, then lets the panel show what it found.</summary>
-    static void Scanned()
-    {
-        Panel.searchThread.Join();
-        Frames(1);
-    }
-
     static ValrevioFileManager Row(string path)
     {
         return Panel.allValrevioFileManagerList.Single(r => r.gameObject.activeSelf && r.file.path.TrimEnd('/') == path.TrimEnd('/'));
     }
 
     static string Label(ValrevioFileManager row, string child) { return row.transform.Find(child).GetComponent<Text>().text; }
-
-    static void Open()
-    {
-        Find<PlayListSettingManager>("UI/CanvasIndex").OnClickAddFile();
-        Frames(1);
-        Scanned();
-    }
 
     [Fact]
     public void ChosenFolderIsAddedToTheHistoryAndItsFirstFilePlays()
@@ -38,7 +24,7 @@ public class AddFileTests : SceneTest
         Video(Path.Combine(videos, "b.mkv"));
         File.WriteAllText(Path.Combine(videos, "notes.txt"), "");
         Start();
-        Open();
+        OpenAddFile();
         Assert.True(Find("UI/FileList").activeSelf);
         Assert.False(Find("UI/CanvasIndex").activeSelf);
         ValrevioFileManager folder = Row(videos);
@@ -62,7 +48,7 @@ public class AddFileTests : SceneTest
         string sub = Path.Combine(videos, "sub");
         string c = Video(Path.Combine(sub, "c.avi")), d = Video(Path.Combine(sub, "d.mp4"));
         Start();
-        Open();
+        OpenAddFile();
         ValrevioFileManager folder = Row(sub);
         folder.OnPointClick();
         Assert.Equal(2, Panel.selectedValrevioFileList.Count);
@@ -89,7 +75,7 @@ public class AddFileTests : SceneTest
         Video(Path.Combine(sdCard, "e.mp4"));
         Environment.SetEnvironmentVariable("VR_PLAYER_SDCARD", sdCard);
         Start();
-        Open();
+        OpenAddFile();
         Row(sdCard).OnOpenBtnClick();
         Assert.Single(Panel.allValrevioFileManagerList, r => r.gameObject.activeSelf);
         Input.PressKey(KeyCode.Escape);
@@ -111,7 +97,7 @@ public class AddFileTests : SceneTest
         Assert.True(Find("UI/CanvasIndex").activeSelf);
 
         Environment.SetEnvironmentVariable("VR_PLAYER_SDCARD", null);
-        Open();
+        OpenAddFile();
         Panel.OnBackBtnClick();
         Assert.False(Find("UI/FileList").activeSelf);
         NoScriptErrors();

@@ -179,8 +179,7 @@ public class PartsTests : SceneTest
     public void TouchpadSlidesScrollTheFileList()
     {
         Start();
-        Find<PlayListSettingManager>("UI/CanvasIndex").OnClickAddFile();
-        Frames(1);
+        OpenAddFile();
         RectTransform list = Find<RectTransform>("UI/FileList/Content");
         VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.TouchPadSlideDown, 30);
         Frames(5);
@@ -202,10 +201,8 @@ public class PartsTests : SceneTest
         Frames(2);
         Assert.True(VideoPlayerManager.Instance.IsPlaying());
 
-        Find<PlayListSettingManager>("UI/CanvasIndex").OnClickAddFile();
+        OpenAddFile();
         Frames(1);
-        FileListManager.Instance.searchThread.Join();
-        Frames(2);
         BackFileManager back = Find<BackFileManager>("UI/FileList/Back");
         back.SetBackFile(1);
         Assert.Same(back.fileIcons[1], Find<Image>("UI/FileList/Back/FileIcon").sprite);

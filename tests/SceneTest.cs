@@ -67,6 +67,21 @@ public abstract class SceneTest : IDisposable
 
     protected static T Find<T>(string path) { return Find(path).GetComponent<T>(); }
 
+    /// <summary>Clicks Add and waits until the add-file panel shows the storage scan.</summary>
+    protected static void OpenAddFile()
+    {
+        Find<PlayListSettingManager>("UI/CanvasIndex").OnClickAddFile();
+        Frames(1);
+        Scanned();
+    }
+
+    /// <summary>Waits for the storage scan's thread, then lets the panel show what it found.</summary>
+    protected static void Scanned()
+    {
+        FileListManager.Instance.searchThread.Join();
+        Frames(1);
+    }
+
     static readonly string mediaCache = Path.Combine(Path.GetTempPath(), "vrplayer-media");
 
     /// <summary>A real video made by ffmpeg, copied to path: seconds long, width x height.</summary>
