@@ -539,7 +539,7 @@ public class IndexContentManager : MonoBehaviour
 
     /// <summary>
     /// Flags the selected entries "1", removes their rows, then rewrites the history without the
-    /// flagged entries and reindexes the remaining rows to 0..n-1.
+    /// flagged entries and reindexes the remaining rows to 0..n-1, and the player's index with them.
     /// </summary>
     public void DeleteSelectedVideos()
     {
@@ -592,6 +592,10 @@ public class IndexContentManager : MonoBehaviour
 
         for (int i = 0; i < allValrevioVideo.Count; i++)
         {
+            if (allValrevioVideo[i].index == VideoPlayerManager.Instance.CurrentVideoListIndex)
+            {
+                VideoPlayerManager.Instance.CurrentVideoListIndex = i;
+            }
             allValrevioVideo[i].index = i;
         }
         VideoCount = allValrevioVideo.Count;

@@ -1396,6 +1396,10 @@ public class VideoPlayerManager : MonoBehaviour
             DeleteCurrentVideo();
             VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.VideoIsDelete);
         }
+        else if ((bool)args[1] && ((int)args[0]) < currentVideoListIndex)
+        {
+            currentVideoListIndex--;
+        }
     }
 
     /// <summary>
@@ -1408,6 +1412,7 @@ public class VideoPlayerManager : MonoBehaviour
         videoNameText.text = "";
         videoTimeSlider.value = 0;
         currentPlayTime = 0;
+        currentVideoListIndex = -1;
 
         mediaPlayer_AVPro.Control.Stop();
         umpMediaPlayer.Stop();

@@ -76,6 +76,14 @@ public class PlaylistTests : SceneTest
         Frames(5);
         Assert.True(VideoPlayerManager.Instance.umpMediaPlayer.IsPlaying);
         Assert.Equal(c, VideoPlayerManager.Instance.umpMediaPlayer.Path);
+
+        Rows[0].OnClickCleanButton();
+        Seconds(2);
+        Assert.Equal(0, VideoPlayerManager.Instance.CurrentVideoListIndex);
+        Assert.Matches("00:00:0[1-9]", HistroyPlayListManager.GetInstance().historyPlayList.videoList.Single().lastTime);
+        Rows[0].OnClickCleanButton();
+        Frames(1);
+        Assert.False(VideoPlayerManager.Instance.IsPlaying());
         NoScriptErrors();
     }
 
@@ -85,7 +93,7 @@ public class PlaylistTests : SceneTest
         string a = Video(Path.Combine(videos, "a.mp4")), b = Video(Path.Combine(videos, "b.mkv"));
         SaveHistory(a, b);
         Start();
-        Rows[0].OnButtonClick();
+        Rows[1].OnButtonClick();
         Frames(5);
         PlayListSettingManager edit = Find<PlayListSettingManager>("UI/CanvasIndex");
         IndexContentManager index = Find<IndexContentManager>("UI/CanvasIndex/IndexContent");
@@ -93,16 +101,19 @@ public class PlaylistTests : SceneTest
         index.InEditorState();
         edit.OnShowEnterPanel();
         Assert.False(edit.enterPanelObj.activeSelf);
-        Rows[1].OnButtonClick();
-        Assert.True(Rows[1].bSelected);
+        Rows[0].OnButtonClick();
+        Assert.True(Rows[0].bSelected);
         edit.OnShowEnterPanel();
         Assert.True(edit.enterPanelObj.activeSelf);
         index.DeleteSelectedVideos();
         edit.OnHideEnterPanel();
         Frames(1);
         Assert.Single(Rows);
-        Assert.DoesNotContain("b.mkv", History);
+        Assert.DoesNotContain("a.mp4", History);
+        Seconds(2);
         Assert.True(VideoPlayerManager.Instance.IsPlaying());
+        Assert.Equal(0, VideoPlayerManager.Instance.CurrentVideoListIndex);
+        Assert.Matches("00:00:0[1-9]", HistroyPlayListManager.GetInstance().historyPlayList.videoList.Single().lastTime);
 
         index.OnSelectedAllVideo();
         Assert.True(Rows[0].bSelected);
@@ -133,6 +144,12 @@ public class PlaylistTests : SceneTest
         Assert.Equal("{\"videoList\":[]}", History);
         Assert.Empty(Rows);
         Assert.True(Find("UI/CanvasIndex/AddCenter").activeSelf);
+
+        VideoPlayerManager.Instance.SendUnityUrl(Video(Path.Combine(videos, "c.avi")));
+        Seconds(3.1f);
+        Assert.True(VideoPlayerManager.Instance.IsPlaying());
+        Assert.Equal(new[] { "c.avi" }, JsonUtility.FromJson<ValrevioVideoPlayerFileList>(History).videoList.Where(v => v.isDelete == "0").Select(v => v.videoName));
+        Assert.Single(Rows);
         NoScriptErrors();
     }
 
