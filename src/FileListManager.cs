@@ -303,14 +303,17 @@ public class FileListManager : MonoBehaviour
             {
                 for (int i = 0; i < allValrevioFileManagerList.Count; i++)
                 {
-                    allValrevioFileManagerList[i].OnSelected();
+                    // Rows hidden by an earlier view are left as they are.
+                    if (allValrevioFileManagerList[i].gameObject.activeSelf)
+                        allValrevioFileManagerList[i].OnSelected();
                 }
             }
             else
             {
                 for (int i = 0; i < allValrevioFileManagerList.Count; i++)
                 {
-                    allValrevioFileManagerList[i].OnUnSelected();
+                    if (allValrevioFileManagerList[i].gameObject.activeSelf)
+                        allValrevioFileManagerList[i].OnUnSelected();
                 }
             }
         }
@@ -474,8 +477,12 @@ public class FileListManager : MonoBehaviour
         ClearValrevioFiles();
         allValrevioFileManagerList.Clear();
         selectedValrevioFileList.Clear();
-        tmpVideoDic.Clear();
-        allVedioValrevioFile.Clear();
+        // The search thread reads and writes both lists under the tmpVideoDic lock.
+        lock (tmpVideoDic)
+        {
+            tmpVideoDic.Clear();
+            allVedioValrevioFile.Clear();
+        }
         VideoCount = 0;
     }
 
@@ -632,7 +639,16 @@ public class FileListManager : MonoBehaviour
     {
         if (!Directory.Exists(path)) return;
         DirectoryInfo dir = new DirectoryInfo(path);
-        FileInfo[] fil = dir.GetFiles("*");
+        FileInfo[] fil;
+        try
+        {
+            fil = dir.GetFiles("*");
+        }
+        catch (UnauthorizedAccessException)
+        {
+            // A folder the app may not read is skipped, and the scan goes on with the next one.
+            return;
+        }
         if (fil.Length != 0)
         {
             ValrevioFile anFolder = null;
@@ -816,8 +832,8 @@ public class FileListManager : MonoBehaviour
         {
             ClearValrevioFiles();
             searchThread.Abort();
-            SelectedVideos();
             depth = 0;
+            SelectedVideos();
         }
 
         if (VideoPlayerManager.Instance.CurrentVideoDriveType == PlayDriveType.AVPRO &&

@@ -47,6 +47,7 @@ public class AddFileTests : SceneTest
     {
         string sub = Path.Combine(videos, "sub");
         string c = Video(Path.Combine(sub, "c.avi")), d = Video(Path.Combine(sub, "d.mp4"));
+        Video(Path.Combine(videos, "other", "g.mp4"));
         Start();
         OpenAddFile();
         ValrevioFileManager folder = Row(sub);
@@ -62,6 +63,7 @@ public class AddFileTests : SceneTest
         Assert.Equal("Selected", folder.transform.Find("Radio").GetComponent<Image>().sprite.name);
 
         Panel.OnSelectAllVideoButtonClick();
+        Assert.Equal(new[] { c, d }, Panel.selectedValrevioFileList.Select(f => f.path).OrderBy(p => p));
         Panel.OnSelectAllVideoButtonClick();
         Assert.Empty(Panel.selectedValrevioFileList);
         Assert.Equal("NoSelected", folder.transform.Find("Radio").GetComponent<Image>().sprite.name);
@@ -73,6 +75,7 @@ public class AddFileTests : SceneTest
     {
         string sdCard = Path.Combine(videos, "card");
         Video(Path.Combine(sdCard, "e.mp4"));
+        Video(Path.Combine(sdCard, "sub", "f.mp4"));
         Environment.SetEnvironmentVariable("VR_PLAYER_SDCARD", sdCard);
         Start();
         OpenAddFile();
@@ -90,6 +93,7 @@ public class AddFileTests : SceneTest
         content.GetChild(0).GetComponent<ValrevioFileManager>().OnPointClick();
         Scanned();
         Assert.Equal("e.mp4", Label(Row(Path.Combine(sdCard, "e.mp4")), "NameText"));
+        Row(Path.Combine(sdCard, "sub")).OnOpenBtnClick();
         Panel.OnBackBtnClick();
         Frames(1);
         Panel.OnBackBtnClick();
