@@ -51,6 +51,7 @@ public class CanvasIndexManager : MonoBehaviour
         IndexContent.transform.GetChild(0).gameObject.SetActive(true);
         IndexContent.GetComponent<IndexContentManager>().InstantiateVideos(HistroyPlayListManager.GetInstance().historyPlayList.videoList);
         IndexContent.transform.GetChild(1).gameObject.SetActive(false);
+        cleanButton.gameObject.SetActive(true);
         VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.PlayListIsEmpty, false);
 
     }

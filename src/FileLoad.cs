@@ -13,8 +13,8 @@ public class FileLoad
         string writePath = path + "/" + fileName;
         if (File.Exists(writePath))
         {
-            // WriteAllText replaces the existing content. The create branch writes with
-            // Encoding.Default instead, so the two branches can produce different encodings.
+            // WriteAllText replaces the existing content. Both branches write UTF-8 with no byte
+            // order mark, as ReadAllText reads it back.
             File.WriteAllText(path + "/" + fileName, info);
         }
         else
@@ -22,7 +22,7 @@ public class FileLoad
             // This branch runs only when the file does not exist, so OpenOrCreate always creates a
             // new file here.
             Stream fileStream = new FileStream(writePath, FileMode.OpenOrCreate);
-            byte[] bytesConfigData = System.Text.Encoding.Default.GetBytes(info);
+            byte[] bytesConfigData = System.Text.Encoding.UTF8.GetBytes(info);
             fileStream.Write(bytesConfigData, 0, bytesConfigData.Length);
             fileStream.Flush();
             fileStream.Close();

@@ -72,6 +72,7 @@ public class IndexContentManager : MonoBehaviour
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.VideoIsInvalid, VideoIsInvalid);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.RefreshScrollbar, RefeshScrollbarOnNextOrLastVideoPlay);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.ValrevioVideoListPlay, ValrevioVideoListPlay);
+        VideoPlayerManager.Instance.umpMediaPlayer.RemoveEndReachedEvent(VideoPlayOver);
     }
 
     /// <summary>
@@ -147,7 +148,7 @@ public class IndexContentManager : MonoBehaviour
                 int row = (content.transform.GetChild(i).GetSiblingIndex() + 1) / minShowCount;
                 if ((content.transform.GetChild(i).transform.GetSiblingIndex() + 1) % minShowCount == 0)
                 {
-                    float tmpValue = 1.0f - (float)minShowCount / (float)(VideoCount - minShowCount) * (row - 1);
+                    float tmpValue = 1.0f - (float)minShowCount / Mathf.Max(1f, VideoCount - minShowCount) * (row - 1);
                     if (tmpValue >= 1.0f)
                     {
                         buttonSwitchUp.CloseCollider();
@@ -158,7 +159,7 @@ public class IndexContentManager : MonoBehaviour
                 }
                 else
                 {
-                    float tmpValue = 1.0f - (float)minShowCount / (float)(VideoCount - minShowCount) * row;
+                    float tmpValue = 1.0f - (float)minShowCount / Mathf.Max(1f, VideoCount - minShowCount) * row;
                     if (tmpValue >= 1.0f)
                     {
                         buttonSwitchUp.CloseCollider();
@@ -337,7 +338,7 @@ public class IndexContentManager : MonoBehaviour
                     int row = (content.transform.GetChild(i).GetSiblingIndex() + 1) / minShowCount;
                     if ((content.transform.GetChild(i).transform.GetSiblingIndex() + 1) % minShowCount == 0)
                     {
-                        float tmpValue = 1.0f - (float)minShowCount / (float)(VideoCount - minShowCount) * (row - 1);
+                        float tmpValue = 1.0f - (float)minShowCount / Mathf.Max(1f, VideoCount - minShowCount) * (row - 1);
                         if (tmpValue >= 1.0f)
                         {
                             buttonSwitchUp.CloseCollider();
@@ -348,7 +349,7 @@ public class IndexContentManager : MonoBehaviour
                     }
                     else
                     {
-                        float tmpValue = 1.0f - (float)minShowCount / (float)(VideoCount - minShowCount) * row;
+                        float tmpValue = 1.0f - (float)minShowCount / Mathf.Max(1f, VideoCount - minShowCount) * row;
                         if (tmpValue >= 1.0f)
                         {
                             buttonSwitchUp.CloseCollider();

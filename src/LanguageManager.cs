@@ -62,12 +62,13 @@ public class LanguageManager : MonoBehaviour
             return;
         }
         // File format: entries separated by '&', each entry in the form key|value. Line breaks are
-        // stripped from values. A duplicate key makes Dictionary.Add throw.
+        // stripped from values, and a blank entry such as a trailing line break is skipped. A
+        // duplicate key makes Dictionary.Add throw.
         string[] allData = txt.text.Split('&');
 
         foreach (string item in allData)
         {
-            if (!string.IsNullOrEmpty(item))
+            if (!string.IsNullOrWhiteSpace(item))
             {
                 string[] data = item.Split('|');
                 dict.Add(data[0], data[1].Replace("\n", ""));

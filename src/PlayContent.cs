@@ -35,18 +35,19 @@ public class PlayContent : MonoBehaviour {
 
     void Update ()
     {
-        // Each frame moves by 10 units. If a length is not a multiple of 10, the count overshoots
-        // zero and the next frame steps back, so the list jitters by one step.
+        // Each frame moves by 10 units; a remainder under 10 is moved in one last shorter step.
         if (moveCount == 0) return;
         if (moveCount < 0)
         {
-            transform.GetComponent<RectTransform>().anchoredPosition3D -= new Vector3(0, 10, 0);
-            moveCount += 10;
+            int step = System.Math.Min(10, -moveCount);
+            transform.GetComponent<RectTransform>().anchoredPosition3D -= new Vector3(0, step, 0);
+            moveCount += step;
         }
         if(moveCount > 0)
         {
-            transform.GetComponent<RectTransform>().anchoredPosition3D += new Vector3(0, 10, 0);
-            moveCount -= 10;
+            int step = System.Math.Min(10, moveCount);
+            transform.GetComponent<RectTransform>().anchoredPosition3D += new Vector3(0, step, 0);
+            moveCount -= step;
         }
     }
 }

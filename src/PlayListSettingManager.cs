@@ -209,9 +209,8 @@ public class PlayListSettingManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Only the PlayListIsEmpty listener is removed here. The PlayListVideoState listener added
-        // in Start is not.
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.PlayListIsEmpty, BtnControl);
+        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.PlayListVideoState, EnterAddButtonClick);
 
 
     }

@@ -178,11 +178,9 @@ public class PlayerUIButton_Collider : MonoBehaviour, IPointerEnterHandler, IPoi
             moveUpID = TimerManager.Instance.AddTimeEvent(MoveTargetY, 0, moveTickTime);
         }
 
-        // Enter raises mOnOut here, and PointOut raises mOnEnter. Listeners are wired against
-        // these swapped names.
-        if (mOnOut != null)
+        if (mOnEnter != null)
         {
-            mOnOut.Invoke();
+            mOnEnter.Invoke();
         }
         if (tipText)
         {
@@ -229,9 +227,9 @@ public class PlayerUIButton_Collider : MonoBehaviour, IPointerEnterHandler, IPoi
             moveOrgID = TimerManager.Instance.AddTimeEvent(MoveTargetOrg, 0, moveTickTime);
         }
 
-        if (mOnEnter != null)
+        if (mOnOut != null)
         {
-            mOnEnter.Invoke();
+            mOnOut.Invoke();
         }
 
         if (tipText)

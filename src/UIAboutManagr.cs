@@ -165,6 +165,7 @@ public class UIAboutManagr : MonoBehaviour
         canvasSettings.SetActive(true);
         canvasIndex.SetActive(true);
         currentHideTime = 0;
+        currentStatus = true;
         videoPlayerManager.umpMediaPlayer.Pause();
     }
     /// <summary>
@@ -177,6 +178,7 @@ public class UIAboutManagr : MonoBehaviour
         canvasSettings.SetActive(true);
         canvasIndex.SetActive(true);
         currentHideTime = 0;
+        currentStatus = true;
     }
     #endregion
     void OnEnable()
@@ -305,6 +307,7 @@ public class UIAboutManagr : MonoBehaviour
             {
                 SettingStatusManager.GetInstance().AngleStatus = false;
                 currentStatus = true;
+                currentHideTime = 0;
                 VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.OnClickAngleSetting);
                 // Turning off follow mode returns the UI to the last re-centered rotation.
                 if (transform.rotation != orgQuaternion)
@@ -403,6 +406,7 @@ public class UIAboutManagr : MonoBehaviour
             canvasIndex.SetActive(true);
             canvasSettings.SetActive(true);
             currentHideTime = 0;
+            currentStatus = true;
         }
     }
     private void OnApplicationQuit()
@@ -440,8 +444,9 @@ public class UIAboutManagr : MonoBehaviour
     public void OnQuitBtnClick()
     {
         settingPanelMask.SetActive(true);
-        // The second mask is optional, so the null-conditional is used.
-        settingPanelMask2?.SetActive(true);
+        // The second mask is optional; the object's own null check also skips a destroyed one.
+        if (settingPanelMask2)
+            settingPanelMask2.SetActive(true);
         quitPanel.SetActive(true);
 
         if (canvasAddFile.activeSelf == false)
@@ -464,7 +469,8 @@ public class UIAboutManagr : MonoBehaviour
     public void OnCancelQuitAppClick()
     {
         settingPanelMask.SetActive(false);
-        settingPanelMask2?.SetActive(false);
+        if (settingPanelMask2)
+            settingPanelMask2.SetActive(false);
         videoListPanelMask.SetActive(false);
         quitPanel.SetActive(false);
     }

@@ -87,13 +87,6 @@ public class ValrevioVideo : MonoBehaviour {
             videoTimeText.text = LanguageManager.Instance.LanguageSetUIText("index_play_played") + HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].lastTime;
             videoTimeText.color = Color.white;
         }
-        // isDelete "2" marks a deleted or invalid entry; the status text is replaced but the name
-        // color is reset again below.
-        if(HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].isDelete == "2")
-        {
-            videoTimeText.text = LanguageManager.Instance.LanguageSetUIText("setting_playList_delete");
-            videoNameText.color = noPlayColor;
-        }
         // videoTime "0" means no known length, so the total is left blank.
         if (HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].videoTime == "0")
         {
@@ -105,6 +98,13 @@ public class ValrevioVideo : MonoBehaviour {
         {
             videoTotalTimeText.text = LanguageManager.Instance.LanguageSetUIText("index_video_total_time") + HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].videoTime;
             videoNameText.color = Color.white;
+        }
+        // isDelete "2" marks a deleted or invalid entry; the status text is replaced and the name
+        // greyed.
+        if(HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].isDelete == "2")
+        {
+            videoTimeText.text = LanguageManager.Instance.LanguageSetUIText("setting_playList_delete");
+            videoNameText.color = noPlayColor;
         }
     }
     public void ChangeIndex(int index)
@@ -184,8 +184,8 @@ public class ValrevioVideo : MonoBehaviour {
     {
         // tmpCount runs from 0 to 10; at 10, the time text moves 50 units and the name 25.
         tmpCount--;
-        // This clamps only the top, so MoveLeft keeps going below zero until its timer stops.
-        tmpCount = tmpCount > 10f ? 10f : tmpCount;
+        // Stops at 0, so leaving edit mode before the move right has finished ends at the start.
+        tmpCount = tmpCount < 0 ? 0 : tmpCount;
         Vector3 targetMove = tmpCount / 10f * new Vector3(moveOffsetX, 0, 0) ;
         nameTextMask.transform.localPosition = nameLocalPos + targetMove/2;
         videoTimeText.transform.localPosition = videoTimeLocalPos + targetMove;
@@ -194,8 +194,8 @@ public class ValrevioVideo : MonoBehaviour {
     void MoveRight()
     {
         tmpCount++;
-        // This clamps only the bottom, so MoveRight keeps going past 10 until its timer stops.
-        tmpCount = tmpCount < 0 ? 0 : tmpCount;
+        // Stops at 10, so entering edit mode before the move left has finished ends at the offset.
+        tmpCount = tmpCount > 10f ? 10f : tmpCount;
         Vector3 targetMove = tmpCount / 10f * new Vector3(moveOffsetX, 0, 0);
         nameTextMask.transform.localPosition = nameLocalPos + targetMove/2;
         videoTimeText.transform.localPosition = videoTimeLocalPos + targetMove;

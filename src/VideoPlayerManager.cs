@@ -152,8 +152,8 @@ public class VideoPlayerManager : MonoBehaviour
         videoTimeText.text = "";
         videoNameText.text = "";
         videoTimeSlider.value = 0;
-        // Each Listen here has a matching Remove in OnDestroy, except EndPlay and the two UMP
-        // callbacks. Keep the two lists in step when adding events.
+        // Each Listen here has a matching Remove in OnDestroy, except the two UMP callbacks. Keep
+        // the two lists in step when adding events.
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.PlayNewVideo, LoadVideoPlayer);
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.QuickUp, PlayUp);
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.QuickUp10, PlayUp10);
@@ -388,6 +388,7 @@ public class VideoPlayerManager : MonoBehaviour
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.DeleteAllVideo, DeleteAll);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.DeleteOneVideo, DeleteOneVideo);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.DeleteCurrentVideo, DeleteCurrentVideo);
+        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.EndPlay, EndPlay);
     }
 
     public void Stop()
@@ -857,7 +858,7 @@ public class VideoPlayerManager : MonoBehaviour
             // because a seek issued during open may be ignored.
             if (bSetPlayPostion)
             {
-                if (mediaPlayer_AVPro.Control.GetCurrentTimeMs() - playPostionValu < -float.Epsilon)
+                if (mediaPlayer_AVPro.Control.GetCurrentTimeMs() * 0.001f - playPostionValu < -float.Epsilon)
                 {
                     currentPlayTime = playPostionValu;
                     mediaPlayer_AVPro.Control.Seek(playPostionValu * 1000);

@@ -99,10 +99,14 @@ public class PartsTests : SceneTest
 
         PlayerUIButton_Collider level = Find<PlayerUIButton_Collider>("UI/CanvasSettings/Voice/VoicePanel/Step6");
         Color before = level.targeImage.color;
+        string hovered = "";
+        level.mOnEnter.AddListener(() => hovered += "in ");
+        level.mOnOut.AddListener(() => hovered += "out");
         level.OnPointerEnter(null);
         Assert.Equal(level.hoverColor, level.targeImage.color);
         level.OnPointerExit(null);
         Assert.Equal(before, level.targeImage.color);
+        Assert.Equal("in out", hovered);
         PlayerUIButton_Collider close = Find<PlayerUIButton_Collider>("UI/CanvasSettings/Light/LightButton");
         close.OnPointerClick(null);
         Assert.Equal("LightOnHover", close.targeImage.sprite.name);

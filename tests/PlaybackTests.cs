@@ -154,9 +154,10 @@ public class PlaybackTests : SceneTest
     [Fact]
     public void NextAndPreviousWrapAroundTheList()
     {
-        SaveHistory(Video(Path.Combine(videos, "a.mp4")), Video(Path.Combine(videos, "b.mkv")), Video(Path.Combine(videos, "c.mp4")));
+        SaveHistory(Video(Path.Combine(videos, "a.mp4")), Video(Path.Combine(videos, "b.mkv")), Video(Path.Combine(videos, "c.mp4")),
+            Video(Path.Combine(videos, "d.mp4")), Video(Path.Combine(videos, "e.mp4")));
         Start(2);
-        Rows[2].OnButtonClick();
+        Rows[4].OnButtonClick();
         Frames(2);
         Buttons.OnToNextVideoPlayClick();
         Frames(2);
@@ -168,7 +169,8 @@ public class PlaybackTests : SceneTest
         Buttons.OnToLastVideoPlayClick();
         Buttons.OnToLastVideoPlayClick();
         Frames(2);
-        Assert.Equal(2, Player.CurrentVideoListIndex);
+        Assert.Equal(4, Player.CurrentVideoListIndex);
+        Assert.Equal(1f, Find<Scrollbar>("UI/CanvasIndex/Scrollbar").value);
         NoScriptErrors();
     }
 
@@ -211,9 +213,9 @@ public class PlaybackTests : SceneTest
     }
 
     [Fact]
-    public void MenusHideAfterFiveSecondsOfPlaybackAndComeBackOnUiFocusStopAndReturnAndFollowTheHeadHeight()
+    public void MenusHideAfterFiveSecondsOfPlaybackAndComeBackOnUiFocusPauseStopAndReturnAndFollowTheHeadHeight()
     {
-        SaveHistory(Video(Path.Combine(videos, "a.mp4")));
+        SaveHistory(Video(Path.Combine(videos, "a.mp4")), Video(Path.Combine(videos, "b.mkv")));
         Start(2);
         Rows[0].OnButtonClick();
         Seconds(4.5f);
@@ -234,6 +236,12 @@ public class PlaybackTests : SceneTest
         Player.mediaPlayer_AVPro.Stop();
         Frames(1);
         Assert.True(Find("UI/CanvasSettings").activeSelf);
+        Rows[1].OnButtonClick();
+        Seconds(6);
+        Assert.False(Find("UI/CanvasIndex").activeSelf);
+        Buttons.OnClickPlayButton();
+        Frames(2);
+        Assert.True(Find("UI/CanvasIndex").activeSelf);
 
         Buttons.OnClickPlayButton();
         Seconds(6);

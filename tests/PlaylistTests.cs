@@ -144,10 +144,12 @@ public class PlaylistTests : SceneTest
         Assert.Equal("{\"videoList\":[]}", History);
         Assert.Empty(Rows);
         Assert.True(Find("UI/CanvasIndex/AddCenter").activeSelf);
+        Assert.False(canvas.cleanButton.activeSelf);
 
         VideoPlayerManager.Instance.SendUnityUrl(Video(Path.Combine(videos, "c.avi")));
         Seconds(3.1f);
         Assert.True(VideoPlayerManager.Instance.IsPlaying());
+        Assert.True(canvas.cleanButton.activeSelf);
         Assert.Equal(new[] { "c.avi" }, JsonUtility.FromJson<ValrevioVideoPlayerFileList>(History).videoList.Where(v => v.isDelete == "0").Select(v => v.videoName));
         Assert.Single(Rows);
         NoScriptErrors();

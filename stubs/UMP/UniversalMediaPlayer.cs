@@ -109,6 +109,7 @@ namespace UMP
         public void AddPausedEvent(UnityAction action) { Add(PlayerState.Paused, action); }
         public void AddStoppedEvent(UnityAction action) { Add(PlayerState.Stopped, action); }
         public void AddEndReachedEvent(UnityAction action) { Add(PlayerState.EndReached, action); }
+        public void RemoveEndReachedEvent(UnityAction action) { if (events.TryGetValue(PlayerState.EndReached, out List<UnityAction> list)) list.Remove(action); }
         public void AddEncounteredErrorEvent(UnityAction action) { Add(PlayerState.EncounteredError, action); }
     }
 }
