@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using HUIPlayer.FrameWork;
 
 /// <summary>
 /// Holds a storage path and a reference to the file list manager; it has no behaviour of its own.

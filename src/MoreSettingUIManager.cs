@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XHTool;
 
 /// <summary>
 /// Maps the brightness slider onto seven fixed levels, shows the level on the level buttons, stores

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.Video;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using static VideoPlayerManager;
 using TMPro;
 
 /// <summary>

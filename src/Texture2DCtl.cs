@@ -1,5 +1,4 @@
 using UMP;
-using UMP.Wrappers;
 using UnityEngine;
 using UnityEngine.UI;
 

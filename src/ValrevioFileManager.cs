@@ -1,4 +1,3 @@
-using JJYGameLib;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -108,5 +108,3 @@ namespace RenderHeads.Media.AVProVideo
         public void SetIsPlay(bool isPlay) { this.isPlay = isPlay; }
     }
 }
-
-namespace RenderHeads.Media.AVProVideo.Demos { }

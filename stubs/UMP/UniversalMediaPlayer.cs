@@ -113,6 +113,3 @@ namespace UMP
         public void AddEncounteredErrorEvent(UnityAction action) { Add(PlayerState.EncounteredError, action); }
     }
 }
-
-namespace UMP.Wrappers { }
-namespace UMP.Demo { }

@@ -94,6 +94,3 @@ namespace UnityEngine.Video
         public Texture texture { get; set; }
     }
 }
-
-namespace UnityEngine.SceneManagement { }
-namespace UnityEngine.UIElements { }
