@@ -93,7 +93,7 @@ public class VideoPlayerManager : MonoBehaviour
     /// <summary>
     /// 是否删除视频
     /// </summary>
-    private bool isdetete = false;
+    private bool isDeleted = false;
     /// <summary>
     /// 当前视频驱动类型。
     /// </summary>
@@ -106,12 +106,12 @@ public class VideoPlayerManager : MonoBehaviour
     /// <summary>
     /// 设置播放进度
     /// </summary>
-    private bool bSetPlayPostion = false;
+    private bool bSetPlayPosition = false;
     /// <summary>
     /// Resume target. For AVPro it is in seconds; for UMP it is a 0..1 fraction of the length.
-    /// bSetPlayPostion stays set until the engine reports reaching it.
+    /// bSetPlayPosition stays set until the engine reports reaching it.
     /// </summary>
-    private float playPostionValu = 0f;
+    private float playPositionValue = 0f;
 
     /// <summary>
     /// 关灯的时间
@@ -170,7 +170,7 @@ public class VideoPlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// args[0] must be a bool. Senders box it as (object), so it is not spread into params.
+    /// args[0] must be a bool.
     /// </summary>
     void EndPlay(object[] args)
     {
@@ -441,7 +441,7 @@ public class VideoPlayerManager : MonoBehaviour
 
             //恢复默认值
             allPlayTime = 0;
-            isdetete = false;
+            isDeleted = false;
             videoTimeSlider.value = 0;
             currentPlayTime = 0f;
             currentVideoListIndex = videoPlayListIndex;
@@ -471,7 +471,7 @@ public class VideoPlayerManager : MonoBehaviour
                 mediaPlayer_AVPro.OpenVideoFromFile(MediaPlayer.FileLocation.AbsolutePathOrURL, filePath, true);
                 // Resume is applied from the coroutine right after the open call, then reinforced
                 // each frame by ShowVideoTime until the engine reaches it.
-                StartCoroutine(AsyncPlayVedio_AVPro(currentVideoListIndex));
+                StartCoroutine(AsyncPlayVideo_AVPro(currentVideoListIndex));
 
                 StartCoroutine(GetVideoAllTime());
 
@@ -490,7 +490,7 @@ public class VideoPlayerManager : MonoBehaviour
                 umpMediaPlayer.Stop();
                 umpMediaPlayer.Path = filePath;
 
-                StartCoroutine(AsyncPlayVedio_MPMP(currentVideoListIndex));
+                StartCoroutine(AsyncPlayVideo_UMP(currentVideoListIndex));
             }
 
             ModelSetting.instance.playerButtons[ModelSetting.instance.currentButtonIndex].transform.GetComponent<Image>().sprite = ModelSetting.instance.playerButtons[ModelSetting.instance.currentButtonIndex].normalSprite;
@@ -506,7 +506,7 @@ public class VideoPlayerManager : MonoBehaviour
         }
         catch (System.Exception e)
         {
-            Debug.LogError($"VideoPlayerManager - LoadVideoPlayer:" + e.Message);
+            Debug.LogError("VideoPlayerManager - LoadVideoPlayer:" + e.Message);
         }
     }
 
@@ -535,9 +535,9 @@ public class VideoPlayerManager : MonoBehaviour
     /// Ends early if another video is loaded while this one is still opening, so a stale load does
     /// nothing more.
     /// </summary>
-    IEnumerator AsyncPlayVedio_AVPro(int index)
+    IEnumerator AsyncPlayVideo_AVPro(int index)
     {
-        SetPlayPostion_AVPro(currentVideoListIndex);
+        SetPlayPosition_AVPro(currentVideoListIndex);
 
         yield return null;
         //等待MediaPlayer打开视频
@@ -546,7 +546,7 @@ public class VideoPlayerManager : MonoBehaviour
             yield return null;
             if (currentVideoListIndex != index)
             {
-                Debug.LogWarning($"=======currentVideoListCount != index==========");
+                Debug.LogWarning("=======currentVideoListCount != index==========");
                 yield break;
             }
         }
@@ -556,12 +556,12 @@ public class VideoPlayerManager : MonoBehaviour
     /// Same early exit as the AVPro coroutine. Volume is applied only once UMP reports that it is
     /// playing.
     /// </summary>
-    IEnumerator AsyncPlayVedio_MPMP(int index)
+    IEnumerator AsyncPlayVideo_UMP(int index)
     {
         umpMediaPlayer.Play();
 
         Debug.Log("dev1 设置位置");
-        SetPlayPostion(index);
+        SetPlayPosition(index);
 
         Debug.Log("ump start play");
         //等待MediaPlayer打开视频
@@ -570,7 +570,7 @@ public class VideoPlayerManager : MonoBehaviour
             yield return null;
             if (currentVideoListIndex != index)
             {
-                Debug.LogWarning($"=======currentVideoListCount != index==========");
+                Debug.LogWarning("=======currentVideoListCount != index==========");
                 yield break;
             }
         }
@@ -596,10 +596,10 @@ public class VideoPlayerManager : MonoBehaviour
     /// ump播放进度
     /// </summary>
     /// <param name="index"></param>
-    void SetPlayPostion(int index)
+    void SetPlayPosition(int index)
     {
-        string a = HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].videoTime;
-        if (!a.Equals("0"))
+        string videoTime = HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].videoTime;
+        if (!videoTime.Equals("0"))
         {
             float time1;
             float time2;
@@ -613,7 +613,7 @@ public class VideoPlayerManager : MonoBehaviour
                 time1 = 0;
             }
 
-            strs = a.Split(':');
+            strs = videoTime.Split(':');
             if (strs.Length > 2)
             {
                 time2 = int.Parse(strs[0]) * 3600 + int.Parse(strs[1]) * 60 + int.Parse(strs[2]);
@@ -629,8 +629,8 @@ public class VideoPlayerManager : MonoBehaviour
             {
                 float pos = time1 / time2;
                 umpMediaPlayer.Position = pos;
-                bSetPlayPostion = true;
-                playPostionValu = pos;
+                bSetPlayPosition = true;
+                playPositionValue = pos;
             }
         }
     }
@@ -639,10 +639,10 @@ public class VideoPlayerManager : MonoBehaviour
     /// avpro
     /// </summary>
     /// <param name="index"></param>
-    void SetPlayPostion_AVPro(int index)
+    void SetPlayPosition_AVPro(int index)
     {
-        string a = HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].videoTime;
-        if (!a.Equals("0"))
+        string videoTime = HistroyPlayListManager.GetInstance().historyPlayList.videoList[index].videoTime;
+        if (!videoTime.Equals("0"))
         {
             float time1;
             float time2;
@@ -656,7 +656,7 @@ public class VideoPlayerManager : MonoBehaviour
                 time1 = 0;
             }
 
-            strs = a.Split(':');
+            strs = videoTime.Split(':');
             if (strs.Length > 2)
             {
                 time2 = int.Parse(strs[0]) * 3600 + int.Parse(strs[1]) * 60 + int.Parse(strs[2]);
@@ -669,8 +669,8 @@ public class VideoPlayerManager : MonoBehaviour
             if (time2 > 0 && time1 > 0 && time1 + float.Epsilon < time2)
             {
                 mediaPlayer_AVPro.Control.Seek(time1 * 1000f);
-                bSetPlayPostion = true;
-                playPostionValu = time1;
+                bSetPlayPosition = true;
+                playPositionValue = time1;
 
                 Debug.Log("dev1 设置位置：" + time1);
             }
@@ -687,7 +687,7 @@ public class VideoPlayerManager : MonoBehaviour
             if (!HistroyPlayListManager.GetInstance().historyPlayList.videoList[currentVideoListIndex].videoTime.Equals("0"))
             {
                 HistroyPlayListManager.GetInstance().historyPlayList.videoList[currentVideoListIndex].lastTime = HistroyPlayListManager.GetInstance().historyPlayList.videoList[currentVideoListIndex].videoTime;
-                VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, (object)false);
+                VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, false);
             }
         }
         else
@@ -695,7 +695,7 @@ public class VideoPlayerManager : MonoBehaviour
             if (!HistroyPlayListManager.GetInstance().historyPlayList.videoList[currentVideoListIndex].videoTime.Equals("0"))
             {
                 HistroyPlayListManager.GetInstance().historyPlayList.videoList[currentVideoListIndex].lastTime = HistroyPlayListManager.GetInstance().historyPlayList.videoList[currentVideoListIndex].videoTime;
-                VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, (object)true);
+                VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, true);
             }
         }        
     }
@@ -766,7 +766,7 @@ public class VideoPlayerManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (isdetete)
+        if (isDeleted)
         {
             return;
         }
@@ -856,16 +856,16 @@ public class VideoPlayerManager : MonoBehaviour
         {
             // Keeps reapplying the resume seek until the engine's reported time passes the target,
             // because a seek issued during open may be ignored.
-            if (bSetPlayPostion)
+            if (bSetPlayPosition)
             {
-                if (mediaPlayer_AVPro.Control.GetCurrentTimeMs() * 0.001f - playPostionValu < -float.Epsilon)
+                if (mediaPlayer_AVPro.Control.GetCurrentTimeMs() * 0.001f - playPositionValue < -float.Epsilon)
                 {
-                    currentPlayTime = playPostionValu;
-                    mediaPlayer_AVPro.Control.Seek(playPostionValu * 1000);
+                    currentPlayTime = playPositionValue;
+                    mediaPlayer_AVPro.Control.Seek(playPositionValue * 1000);
                 }
                 else
                 {
-                    bSetPlayPostion = false;
+                    bSetPlayPosition = false;
                     currentPlayTime = mediaPlayer_AVPro.Control.GetCurrentTimeMs() * 0.001f;
                 }
             }
@@ -876,16 +876,16 @@ public class VideoPlayerManager : MonoBehaviour
         }
         else
         {
-            if (bSetPlayPostion)
+            if (bSetPlayPosition)
             {
-                if (umpMediaPlayer.Position - playPostionValu < -float.Epsilon)
+                if (umpMediaPlayer.Position - playPositionValue < -float.Epsilon)
                 {
-                    currentPlayTime = playPostionValu * umpMediaPlayer.Length * 0.001f;
-                    umpMediaPlayer.Position = playPostionValu;
+                    currentPlayTime = playPositionValue * umpMediaPlayer.Length * 0.001f;
+                    umpMediaPlayer.Position = playPositionValue;
                 }
                 else
                 {
-                    bSetPlayPostion = false;
+                    bSetPlayPosition = false;
                     currentPlayTime = umpMediaPlayer.Position * umpMediaPlayer.Length * 0.001f;
                 }
             }
@@ -914,7 +914,7 @@ public class VideoPlayerManager : MonoBehaviour
 
         if (allPlayTime != 0)
         {
-            videoTimeSlider.value = (float)(currentPlayTime / allPlayTime);
+            videoTimeSlider.value = currentPlayTime / allPlayTime;
         }
         else
         {
@@ -1044,7 +1044,7 @@ public class VideoPlayerManager : MonoBehaviour
 
                 if (!string.IsNullOrEmpty(mediaPlayer_AVPro.m_VideoPath))
                 {
-                    VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, (object)false);
+                    VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, false);
                 }
             }
         }
@@ -1077,7 +1077,7 @@ public class VideoPlayerManager : MonoBehaviour
 
                 if (!string.IsNullOrEmpty(umpMediaPlayer.Path))
                 {
-                    VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, (object)false);
+                    VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, false);
                 }
             }
         }
@@ -1246,7 +1246,7 @@ public class VideoPlayerManager : MonoBehaviour
             {
                 if (umpMediaPlayer.Position * umpMediaPlayer.Length > 15f * 1000f)
                 {
-                    umpMediaPlayer.Position -= 15000f / (float)umpMediaPlayer.Length;
+                    umpMediaPlayer.Position -= 15000f / umpMediaPlayer.Length;
 
                 }
                 else
@@ -1306,7 +1306,7 @@ public class VideoPlayerManager : MonoBehaviour
                 {
                     if (umpMediaPlayer.Position * umpMediaPlayer.Length > 10f * 1000f)
                     {
-                        umpMediaPlayer.Position -= 10000f / (float)umpMediaPlayer.Length;
+                        umpMediaPlayer.Position -= 10000f / umpMediaPlayer.Length;
 
                     }
                     else
@@ -1318,8 +1318,8 @@ public class VideoPlayerManager : MonoBehaviour
                 {
                     if (umpMediaPlayer.Position * umpMediaPlayer.Length > 10f * 1000f)
                     {
-                        umpMediaPlayer.Position -= 10000f / (float)umpMediaPlayer.Length;
-                        videoTimeSlider.value -= 10000f / (float)umpMediaPlayer.Length;
+                        umpMediaPlayer.Position -= 10000f / umpMediaPlayer.Length;
+                        videoTimeSlider.value -= 10000f / umpMediaPlayer.Length;
 
                     }
                     else
@@ -1380,7 +1380,7 @@ public class VideoPlayerManager : MonoBehaviour
     /// <param name="args">参数为删除指定播放视频的下标，如果为-1则代表删除全部视频列表。</param>
     void DeleteAll(params object[] args)
     {
-        isdetete = true;
+        isDeleted = true;
         DeleteCurrentVideo();
         VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.VideoIsDelete);
     }
@@ -1393,7 +1393,7 @@ public class VideoPlayerManager : MonoBehaviour
     {
         if (((int)args[0]) == currentVideoListIndex)
         {
-            isdetete = true;
+            isDeleted = true;
             DeleteCurrentVideo();
             VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.VideoIsDelete);
         }
@@ -1429,7 +1429,7 @@ public class VideoPlayerManager : MonoBehaviour
         mediaPlayer_AVPro.m_VideoPath = "";
         umpMediaPlayer.Path = "";
 
-        VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, (object)true);
+        VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.EndPlay, true);
     }
 
     void OnApplicationFocus(bool focus)
