@@ -19,7 +19,7 @@ public class FileListManager : MonoBehaviour
 
     [HideInInspector] public List<ValrevioFileManager> allValrevioFileManagerList = new List<ValrevioFileManager>(); // 所有列表内容
     [HideInInspector] public List<ValrevioFile> selectedValrevioFileList = new List<ValrevioFile>(); // 被选中的item
-    private List<ValrevioFile> allVedioValrevioFile; // 所有视频
+    private List<ValrevioFile> allVideoValrevioFile; // 所有视频
     private Dictionary<ValrevioFile, List<ValrevioFile>> tmpVideoDic;
     public GameObject filePrefab;
     public GameObject fileFolderPrefab;
@@ -51,7 +51,7 @@ public class FileListManager : MonoBehaviour
 
     public GameObject videoPlayListContent;
 
-    private bool isFitstIn = true;
+    private bool isFirstIn = true;
     [HideInInspector] public List<ValrevioVideoPlayerFile> valrevioVideoPlayFileList = new List<ValrevioVideoPlayerFile>();
 
     public Thread searchThread;
@@ -99,9 +99,9 @@ public class FileListManager : MonoBehaviour
         VideoCount = 0;
         allValrevioFileManagerList.Clear();
         selectedValrevioFileList.Clear();
-        if (allVedioValrevioFile == null)
+        if (allVideoValrevioFile == null)
         {
-            allVedioValrevioFile = new List<ValrevioFile>();
+            allVideoValrevioFile = new List<ValrevioFile>();
         }
 
         if (tmpVideoDic == null)
@@ -262,11 +262,11 @@ public class FileListManager : MonoBehaviour
     public void OnAddVideoButtonClick()
     {
         Debug.Log("devA 添加所有视频");
-        // isFitstIn is reset so that the first file opened in this batch becomes
+        // isFirstIn is reset so that the first file opened in this batch becomes
         // valrevioVideoPlayFile.
         if (selectedValrevioFileList.Count > 0)
         {
-            isFitstIn = true;
+            isFirstIn = true;
             valrevioVideoPlayFile = null;
             valrevioVideoPlayFileList.Clear();
             for (int i = 0; i < selectedValrevioFileList.Count; i++)
@@ -333,7 +333,7 @@ public class FileListManager : MonoBehaviour
     {
         // Each call starts a new thread and replaces the stored reference. Only the latest thread
         // can later be aborted by OnBackBtnClick.
-        searchThread = new Thread(() => { ReadAllVedioByThread(path); });
+        searchThread = new Thread(() => { ReadAllVideoByThread(path); });
         searchThread.Start();
     }
 
@@ -441,10 +441,10 @@ public class FileListManager : MonoBehaviour
     {
         bool bAdd = end > start;
         float deltaValue = (end - start) * sliderChangeSpeed;
-        var vvvv = ((float)minShowCount / (VideoCount - minShowCount)) * sliderChangeSpeed;
+        var minDeltaValue = ((float)minShowCount / (VideoCount - minShowCount)) * sliderChangeSpeed;
         // Keeps the sign of the move while raising its size to the minimum speed. For example, a
         // 0.1 move with a 0.5 page and speed 2 runs at 1.0 per second.
-        deltaValue = deltaValue >= 0 ? Mathf.Max(vvvv, deltaValue) : -Mathf.Max(vvvv, -deltaValue);
+        deltaValue = deltaValue >= 0 ? Mathf.Max(minDeltaValue, deltaValue) : -Mathf.Max(minDeltaValue, -deltaValue);
         while (bAdd ? scrollbar.value < end : scrollbar.value > end)
         {
             scrollbar.value += deltaValue * Time.deltaTime;
@@ -478,20 +478,20 @@ public class FileListManager : MonoBehaviour
         lock (tmpVideoDic)
         {
             tmpVideoDic.Clear();
-            allVedioValrevioFile.Clear();
+            allVideoValrevioFile.Clear();
         }
         VideoCount = 0;
     }
 
     /// <summary>
-    /// Runs on the search thread. The lock on allVedioValrevioFile keeps two overlapping scans from
+    /// Runs on the search thread. The lock on allVideoValrevioFile keeps two overlapping scans from
     /// adding to that list at the same time.
     /// </summary>
-    void ReadAllVedioByThread(string path)
+    void ReadAllVideoByThread(string path)
     {
-        lock (allVedioValrevioFile)
+        lock (allVideoValrevioFile)
         {
-            FindVedios(path, allVedioValrevioFile, true);
+            FindVideos(path, allVideoValrevioFile, true);
         }
     }
 
@@ -519,11 +519,10 @@ public class FileListManager : MonoBehaviour
                     }
                     else
                     {
-                        var a = Instantiate(filePrefab, content.transform);
-                        var valrevioFileManager = a.GetComponent<ValrevioFileManager>();
+                        var valrevioFileManager = Instantiate(filePrefab, content.transform).GetComponent<ValrevioFileManager>();
                         if (valrevioFileManager)
                         {
-                            valrevioFileManager.SetFileMessaage(item.Key, item.Value, null);
+                            valrevioFileManager.SetFileMessage(item.Key, item.Value, null);
                             allValrevioFileManagerList.Add(valrevioFileManager);
                         }
                     }
@@ -549,11 +548,10 @@ public class FileListManager : MonoBehaviour
             }
             else
             {
-                var a = Instantiate(filePrefab, content.transform);
-                var valrevioFileManager = a.GetComponent<ValrevioFileManager>();
+                var valrevioFileManager = Instantiate(filePrefab, content.transform).GetComponent<ValrevioFileManager>();
                 if (valrevioFileManager)
                 {
-                    valrevioFileManager.SetFileMessaage(valrevioItem, null, null);
+                    valrevioFileManager.SetFileMessage(valrevioItem, null, null);
                     allValrevioFileManagerList.Add(valrevioFileManager);
                 }
             }
@@ -561,13 +559,12 @@ public class FileListManager : MonoBehaviour
         else
         {
             Debug.Log("devA 添加文件脚本未初始化 allValrevioFileManagerList");
-            var a = Instantiate(filePrefab, content.transform);
-            var valrevioFileManager = a.GetComponent<ValrevioFileManager>();
+            var valrevioFileManager = Instantiate(filePrefab, content.transform).GetComponent<ValrevioFileManager>();
             if (valrevioFileManager)
             {
                 allValrevioFileManagerList = new List<ValrevioFileManager>();
                 allValrevioFileManagerList.Add(valrevioFileManager);
-                valrevioFileManager.SetFileMessaage(valrevioItem, null, null);
+                valrevioFileManager.SetFileMessage(valrevioItem, null, null);
             }
         }
     }
@@ -604,11 +601,10 @@ public class FileListManager : MonoBehaviour
                 }
                 else
                 {
-                    var a = Instantiate(filePrefab, content.transform);
-                    var valrevioFileManager = a.GetComponent<ValrevioFileManager>();
+                    var valrevioFileManager = Instantiate(filePrefab, content.transform).GetComponent<ValrevioFileManager>();
                     if (valrevioFileManager)
                     {
-                        valrevioFileManager.SetFileMessaage(list[i], null, parent);
+                        valrevioFileManager.SetFileMessage(list[i], null, parent);
                         allValrevioFileManagerList.Add(valrevioFileManager);
                         if (selected == SelectState.Selected)
                         {
@@ -632,7 +628,7 @@ public class FileListManager : MonoBehaviour
     /// folder entry whose list holds that folder's own media files. Folders with no media are
     /// skipped but still descended into.
     /// </summary>
-    private void FindVedios(string path, List<ValrevioFile> list, bool showView)
+    private void FindVideos(string path, List<ValrevioFile> list, bool showView)
     {
         if (!Directory.Exists(path)) return;
         DirectoryInfo dir = new DirectoryInfo(path);
@@ -671,7 +667,7 @@ public class FileListManager : MonoBehaviour
                     {
                         ValrevioFile file = new ValrevioFile(fil[i].Name, fileType, fil[i].FullName);
                         // The list only gains paths it does not already hold, so rescanning a
-                        // folder leaves allVedioValrevioFile without duplicate paths. A file is
+                        // folder leaves allVideoValrevioFile without duplicate paths. A file is
                         // still queued for display either way.
                         if (list.FindIndex(x => x.path.Equals(fil[i].FullName)) == -1)
                         {
@@ -705,7 +701,7 @@ public class FileListManager : MonoBehaviour
             for (int i = 0; i < dii.Length; i++)
             {
                 string path0 = dii[i].FullName;
-                FindVedios(path0, list, false);
+                FindVideos(path0, list, false);
             }
         }
     }
@@ -729,36 +725,36 @@ public class FileListManager : MonoBehaviour
     /// <param name="f"></param>
     public void OpenFile(ValrevioFile f)
     {
-        Debug.Log("devA allVedioValrevioFile length== " + allVedioValrevioFile.Count);
-        ValrevioVideoPlayerFile PlayerFile = new ValrevioVideoPlayerFile();
-        PlayerFile.videoName = f.name;
-        PlayerFile.videoPath = f.path;
-        PlayerFile.videoTime = "0";
-        PlayerFile.lastTime = "0";
-        PlayerFile.isDelete = "0";
-        PlayerFile.playStatus = "0";
-        PlayerFile.fileType = (int)f.type;
+        Debug.Log("devA allVideoValrevioFile length== " + allVideoValrevioFile.Count);
+        ValrevioVideoPlayerFile playerFile = new ValrevioVideoPlayerFile();
+        playerFile.videoName = f.name;
+        playerFile.videoPath = f.path;
+        playerFile.videoTime = "0";
+        playerFile.lastTime = "0";
+        playerFile.isDelete = "0";
+        playerFile.playStatus = "0";
+        playerFile.fileType = (int)f.type;
 
         // Contains relies on ValrevioVideoPlayerFile equality against the history list. Only a file
         // already in history is re-added and recorded in valrevioVideoPlayFileList. Either way, the
         // first file of the batch is kept as valrevioVideoPlayFile.
-        if (HistroyPlayListManager.GetInstance().historyPlayList.videoList.Contains(PlayerFile))
+        if (HistroyPlayListManager.GetInstance().historyPlayList.videoList.Contains(playerFile))
         {
-            HistroyPlayListManager.GetInstance().ReAddVideoPlayFile(PlayerFile);
-            valrevioVideoPlayFileList.Add(PlayerFile);
-            if (isFitstIn)
+            HistroyPlayListManager.GetInstance().ReAddVideoPlayFile(playerFile);
+            valrevioVideoPlayFileList.Add(playerFile);
+            if (isFirstIn)
             {
-                isFitstIn = false;
-                valrevioVideoPlayFile = PlayerFile;
+                isFirstIn = false;
+                valrevioVideoPlayFile = playerFile;
             }
         }
         else
         {
-            HistroyPlayListManager.GetInstance().AddVideoPlayFile(PlayerFile);
-            if (isFitstIn)
+            HistroyPlayListManager.GetInstance().AddVideoPlayFile(playerFile);
+            if (isFirstIn)
             {
-                isFitstIn = false;
-                valrevioVideoPlayFile = PlayerFile;
+                isFirstIn = false;
+                valrevioVideoPlayFile = playerFile;
             }
         }
 

@@ -84,7 +84,7 @@ public class HistroyPlayListManager
     /// Writes only the "0" entries. Anything flagged "1" or "2" disappears from the file on the
     /// next start, although it stays in memory until then.
     /// </summary>
-    public void WriteLoaclFile()
+    public void WriteLocalFile()
     {
         ValrevioVideoPlayerFileList temp = new ValrevioVideoPlayerFileList();
         temp.videoList = new List<ValrevioVideoPlayerFile>();
@@ -113,7 +113,7 @@ public class HistroyPlayListManager
             Debug.Log("clean file:" + historyPlayList.videoList[i].videoPath);
         }
         VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.PlayListChanged);
-        WriteLoaclFile();
+        WriteLocalFile();
     }
 
 
@@ -167,7 +167,7 @@ public class HistroyPlayListManager
         }
         VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.PlayNewVideo, index,fType);
 
-        // Serializes the whole list, including "1" and "2" entries, unlike WriteLoaclFile.
+        // Serializes the whole list, including "1" and "2" entries, unlike WriteLocalFile.
         string info = JsonUtility.ToJson(historyPlayList);
         FileLoad.CreateOrWriteConfigFile(Application.persistentDataPath, "HistroyPlayList.json", info);
     }
@@ -184,7 +184,7 @@ public class HistroyPlayListManager
         if (index == -1)
         {
             historyPlayList.videoList.Add(file);
-            WriteLoaclFile();
+            WriteLocalFile();
         }
         else
         {
@@ -203,7 +203,7 @@ public class HistroyPlayListManager
                 historyPlayList.videoList[i].isDelete = "0";
             }
         }
-        WriteLoaclFile();
+        WriteLocalFile();
     }
 
     /// <summary>

@@ -61,7 +61,7 @@ public class IndexContentManager : MonoBehaviour
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.ChangePlayListState, ChangePlayListState);
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.VideoIsInvalid, VideoIsInvalid);
         VideoPlayerManager.Instance.umpMediaPlayer.AddEndReachedEvent(VideoPlayOver);
-        VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.RefreshScrollbar, RefeshScrollbarOnNextOrLastVideoPlay);
+        VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.RefreshScrollbar, RefreshScrollbarOnNextOrLastVideoPlay);
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.ValrevioVideoListPlay, ValrevioVideoListPlay);
     }
     private void OnDestroy()
@@ -70,7 +70,7 @@ public class IndexContentManager : MonoBehaviour
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.DeleteOneVideo, RemoveValrevioVideo);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.ChangePlayListState, ChangePlayListState);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.VideoIsInvalid, VideoIsInvalid);
-        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.RefreshScrollbar, RefeshScrollbarOnNextOrLastVideoPlay);
+        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.RefreshScrollbar, RefreshScrollbarOnNextOrLastVideoPlay);
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.ValrevioVideoListPlay, ValrevioVideoListPlay);
         VideoPlayerManager.Instance.umpMediaPlayer.RemoveEndReachedEvent(VideoPlayOver);
     }
@@ -95,8 +95,7 @@ public class IndexContentManager : MonoBehaviour
                     allValrevioVideo.RemoveAt(j);
                     HistroyPlayListManager.GetInstance().historyPlayList.videoList.RemoveAt(j);
                     HistroyPlayListManager.GetInstance().historyPlayList.videoList.Add(FileListManager.Instance.valrevioVideoPlayFileList[i]);
-                    ValrevioVideo valrevio = null;
-                    valrevio = Instantiate(videoPrefab, content.transform).GetComponent<ValrevioVideo>();
+                    ValrevioVideo valrevio = Instantiate(videoPrefab, content.transform).GetComponent<ValrevioVideo>();
                     FileUrlType currentFileUrlType = FileUrlType.Local;
                     // Any path containing "http" counts as streamed. Only local paths are checked
                     // on disk.
@@ -110,7 +109,7 @@ public class IndexContentManager : MonoBehaviour
                         // "1" is the user-deleted flag.
                         HistroyPlayListManager.GetInstance().historyPlayList.videoList[HistroyPlayListManager.GetInstance().historyPlayList.videoList.Count - 1].isDelete = "2";
                     }
-                    valrevio.SetVidoMessaage(HistroyPlayListManager.GetInstance().historyPlayList.videoList.Count - 1, (FileType)HistroyPlayListManager.GetInstance().historyPlayList.videoList[HistroyPlayListManager.GetInstance().historyPlayList.videoList.Count - 1].fileType, currentFileUrlType);
+                    valrevio.SetVideoMessage(HistroyPlayListManager.GetInstance().historyPlayList.videoList.Count - 1, (FileType)HistroyPlayListManager.GetInstance().historyPlayList.videoList[HistroyPlayListManager.GetInstance().historyPlayList.videoList.Count - 1].fileType, currentFileUrlType);
                     allValrevioVideo.Add(valrevio);
                 }
             }
@@ -135,7 +134,7 @@ public class IndexContentManager : MonoBehaviour
     /// Scrolls so the row holding the currently playing item is visible. A value of 1 is the top of
     /// the list and 0 the bottom.
     /// </summary>
-    private void RefeshScrollbarOnNextOrLastVideoPlay(params object[] args)
+    private void RefreshScrollbarOnNextOrLastVideoPlay(params object[] args)
     {
         for (int i = 0; i < content.transform.childCount; i++)
         {
@@ -285,12 +284,12 @@ public class IndexContentManager : MonoBehaviour
             if (valrevio != null)
             {
                 valrevio.gameObject.SetActive(true);
-                valrevio.SetVidoMessaage(i, (FileType)list[i].fileType, currentFileUrlType);
+                valrevio.SetVideoMessage(i, (FileType)list[i].fileType, currentFileUrlType);
             }
             else
             {
                 valrevio = Instantiate(videoPrefab, content.transform).GetComponent<ValrevioVideo>();
-                valrevio.SetVidoMessaage(i, (FileType)list[i].fileType, currentFileUrlType);
+                valrevio.SetVideoMessage(i, (FileType)list[i].fileType, currentFileUrlType);
                 allValrevioVideo.Add(valrevio);
             }
             // Counts only the entries that got a row, so deleted entries are not included.
@@ -323,7 +322,7 @@ public class IndexContentManager : MonoBehaviour
     /// 播放指定视频
     /// </summary>
     /// <param name="url"></param>
-    public void PlayAppointVedio(string url)
+    public void PlayAppointVideo(string url)
     {
         if (allValrevioVideo != null && allValrevioVideo.Count > 0)
         {
@@ -444,7 +443,7 @@ public class IndexContentManager : MonoBehaviour
         buttonSwitchDown.OpenCollider();
         // Moves one row toward the top. For example, with 15 videos, 0.5 becomes 1.0 and the up
         // button is disabled.
-        float endValue = scrollbar.value + (float)minShowCount / (float)(VideoCount - minShowCount);
+        float endValue = scrollbar.value + (float)minShowCount / (VideoCount - minShowCount);
         if (endValue >= 1.0f)
         {
             buttonSwitchUp.CloseCollider();
@@ -475,7 +474,7 @@ public class IndexContentManager : MonoBehaviour
             buttonSwitchDown.CloseCollider();
             return;
         }
-        float endValue = scrollbar.value - (float)minShowCount / (float)(VideoCount - minShowCount);
+        float endValue = scrollbar.value - (float)minShowCount / (VideoCount - minShowCount);
         buttonSwitchUp.OpenCollider();
         if (endValue < 0.0f)
         {
@@ -493,7 +492,7 @@ public class IndexContentManager : MonoBehaviour
     {
         bool bAdd = end > start;
         float deltaValue = (end - start) * sliderChangeSpeed;
-        float minSliderChangeValue = (float)minShowCount / (float)(VideoCount - minShowCount) * sliderChangeSpeed;
+        float minSliderChangeValue = (float)minShowCount / (VideoCount - minShowCount) * sliderChangeSpeed;
         // Keeps the sign of the move but raises its size to at least one row step per second, so
         // short moves do not crawl.
         deltaValue = deltaValue >= 0 ? Mathf.Max(minSliderChangeValue, deltaValue) : -Mathf.Max(minSliderChangeValue, -deltaValue);

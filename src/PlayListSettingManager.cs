@@ -59,7 +59,7 @@ public class PlayListSettingManager : MonoBehaviour
         // Otherwise Start throws.
         deletedBtnText = deletedBtnObj.transform.GetChild(0).Find("Text").GetComponent<TextMeshProUGUI>();
         deletedBtnObj.transform.GetChild(0).GetComponent<PlayerUIButton_Collider>().isHoverScale = false;
-        VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.PlayListVideoState, EnterAddButtonClick);
+        VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.PlayListVideoState, RefreshDeleteButton);
         deletedBtnObj.SetActive(false);
 
     }
@@ -67,7 +67,7 @@ public class PlayListSettingManager : MonoBehaviour
     /// 播放列表状态下选择框是否被点击，实际逻辑是视频是否被点击
     /// </summary>
     /// <param name="args"></param>
-    private void EnterAddButtonClick(object[] args)
+    private void RefreshDeleteButton(object[] args)
     {
         // Reset on every event, so the count reflects only the current scan.
         playListVideoSelectCount = 0;
@@ -93,10 +93,10 @@ public class PlayListSettingManager : MonoBehaviour
         if (playListVideoSelectCount == content.transform.childCount)
         {
             deletedBtnObj.transform.GetChild(0).GetComponent<PlayerUIButton_Collider>().hovSprite = hoverDisEnableSprite;
-            Color newCorlor = Color.white;
+            Color newColor = Color.white;
             // Half-transparent white marks the delete button as unavailable.
-            newCorlor.a = 0.5f;
-            deletedBtnText.color = newCorlor;
+            newColor.a = 0.5f;
+            deletedBtnText.color = newColor;
             deletedBtnObj.transform.GetChild(0).GetComponent<PlayerUIButton_Collider>().isHoverScale = false;
         }
     }
@@ -158,7 +158,7 @@ public class PlayListSettingManager : MonoBehaviour
         allSeletedBtnObj.SetActive(true);
         deletedBtnObj.SetActive(true);
 
-        // Sent so EnterAddButtonClick refreshes the delete button for the current selection.
+        // Sent so RefreshDeleteButton refreshes the delete button for the current selection.
         VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.PlayListVideoState);
     }
 
@@ -210,7 +210,7 @@ public class PlayListSettingManager : MonoBehaviour
     private void OnDestroy()
     {
         VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.PlayListIsEmpty, BtnControl);
-        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.PlayListVideoState, EnterAddButtonClick);
+        VALREVIO_Events_Player.Remove(VALREVIO_Events_Player.EventsType.PlayListVideoState, RefreshDeleteButton);
 
 
     }

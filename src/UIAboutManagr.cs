@@ -411,7 +411,7 @@ public class UIAboutManagr : MonoBehaviour
     }
     private void OnApplicationQuit()
     {
-        HistroyPlayListManager.GetInstance().WriteLoaclFile();
+        HistroyPlayListManager.GetInstance().WriteLocalFile();
         LocalSettingManager.GetInstance().UpdateLocalSettingFile();
     }
 
@@ -463,7 +463,7 @@ public class UIAboutManagr : MonoBehaviour
     {
         // Saves history before quitting; OnApplicationQuit also saves local settings when quit
         // runs.
-        HistroyPlayListManager.GetInstance().WriteLoaclFile();
+        HistroyPlayListManager.GetInstance().WriteLocalFile();
         Application.Quit();
     }
     public void OnCancelQuitAppClick()

@@ -66,7 +66,7 @@ public class ValrevioFileManager : MonoBehaviour {
 
     ValrevioFileManager parentValrevioFileManager;
 
-    SelectState bSelected = SelectState.UnSelected;
+    SelectState selectState = SelectState.UnSelected;
 
     Text nameText;
     Text type_NumText;
@@ -106,7 +106,7 @@ public class ValrevioFileManager : MonoBehaviour {
     /// <summary>
     /// 设置
     /// </summary>
-    public void SetFileMessaage(ValrevioFile f,List<ValrevioFile> viewList = null, ValrevioFileManager parentValrevioFile = null)
+    public void SetFileMessage(ValrevioFile f,List<ValrevioFile> viewList = null, ValrevioFileManager parentValrevioFile = null)
     {
         file = f;
         // Drive and folder rows require a non-null viewList, since Count is read right away.
@@ -151,7 +151,7 @@ public class ValrevioFileManager : MonoBehaviour {
     {
         // An empty folder does not open.
         if(fileList.Count>0)
-        FileListManager.Instance.InstantiateValrevioFileManager(fileList, bSelected,this);
+        FileListManager.Instance.InstantiateValrevioFileManager(fileList, selectState,this);
     }
     public void OnPointClick()
     {
@@ -163,9 +163,9 @@ public class ValrevioFileManager : MonoBehaviour {
         Debug.Log("dbg 被选文件格式类型:" + file.type);
             // Toggles between UnSelected (0) and Selected (2); PartSelected also has the Selected
             // bit tested here, so the result depends on the enum's values.
-            bSelected = (SelectState)((bSelected & SelectState.Selected) != 0 ? 0 : 2);
+            selectState = (selectState & SelectState.Selected) != 0 ? SelectState.UnSelected : SelectState.Selected;
 
-            if (bSelected == SelectState.Selected)
+            if (selectState == SelectState.Selected)
             {
                 FileListManager.Instance.AddSelectedItem(this);
                 radioImage.sprite = selectedSprite;
@@ -187,7 +187,7 @@ public class ValrevioFileManager : MonoBehaviour {
     /// </summary>
     public void OnSelected()
     {
-        bSelected = SelectState.Selected;
+        selectState = SelectState.Selected;
         FileListManager.Instance.AddSelectedItem(this);
         radioImage.sprite = selectedSprite;
         if(parentValrevioFileManager!=null)
@@ -216,9 +216,9 @@ public class ValrevioFileManager : MonoBehaviour {
                 }
             }
             if (isNoSelected)
-                bSelected = SelectState.UnSelected;
+                selectState = SelectState.UnSelected;
             else
-                bSelected = SelectState.PartSelected;
+                selectState = SelectState.PartSelected;
         }
         else
         {
@@ -237,11 +237,11 @@ public class ValrevioFileManager : MonoBehaviour {
                 // The selected sprite is set only when every child is selected.
                 if (isSelected)
                 {
-                    bSelected = SelectState.Selected;
+                    selectState = SelectState.Selected;
                     radioImage.sprite = selectedSprite;
                 }
                 else
-                    bSelected = SelectState.PartSelected;
+                    selectState = SelectState.PartSelected;
             }
             else
             {
@@ -251,7 +251,7 @@ public class ValrevioFileManager : MonoBehaviour {
     }
     public void OnUnSelected()
     {
-        bSelected = SelectState.UnSelected;
+        selectState = SelectState.UnSelected;
         FileListManager.Instance.RemoveSelectedItem(this);
         radioImage.sprite = noSelectedSprite;
         if (parentValrevioFileManager != null)

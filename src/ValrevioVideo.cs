@@ -61,7 +61,7 @@ public class ValrevioVideo : MonoBehaviour {
     /// <summary>
     /// 设置一些信息
     /// </summary>
-    public void SetVidoMessaage(int v, FileType fType,FileUrlType urlType = FileUrlType.Local)
+    public void SetVideoMessage(int v, FileType fType,FileUrlType urlType = FileUrlType.Local)
     {
         // Each refresh clears the invalid flag and playing state.
         isInvalid = false;

@@ -190,7 +190,7 @@ public class VideoPlayerManager : MonoBehaviour
 
     /// <summary>
     /// Takes a url handed in from outside, adds it to the history list and plays it. The waits give
-    /// the list and its UI time to take the new entry before PlayAppointVedio looks it up by path.
+    /// the list and its UI time to take the new entry before PlayAppointVideo looks it up by path.
     /// </summary>
     IEnumerator AsyncPlayAppointUrl(string url)
     {
@@ -335,7 +335,7 @@ public class VideoPlayerManager : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        videoContentManager.PlayAppointVedio(url);
+        videoContentManager.PlayAppointVideo(url);
     }
 
     /// <summary>
