@@ -632,17 +632,17 @@ public class FileListManager : MonoBehaviour
     {
         if (!Directory.Exists(path)) return;
         DirectoryInfo dir = new DirectoryInfo(path);
-        FileInfo[] fil;
+        FileInfo[] files;
         try
         {
-            fil = dir.GetFiles("*");
+            files = dir.GetFiles("*");
         }
         catch (UnauthorizedAccessException)
         {
             // A folder the app may not read is skipped, and the scan goes on with the next one.
             return;
         }
-        if (fil.Length != 0)
+        if (files.Length != 0)
         {
             ValrevioFile anFolder = null;
             List<ValrevioFile> anFolderList = null;
@@ -660,16 +660,16 @@ public class FileListManager : MonoBehaviour
             // this lock. Update locks the same object before reading and clearing it.
             lock (tmpVideoDic)
             {
-                for (int i = 0; i < fil.Length; i++)
+                for (int i = 0; i < files.Length; i++)
                 {
-                    FileType fileType = GetFileType(fil[i]);
+                    FileType fileType = GetFileType(files[i]);
                     if (fileType != FileType.None)
                     {
-                        ValrevioFile file = new ValrevioFile(fil[i].Name, fileType, fil[i].FullName);
+                        ValrevioFile file = new ValrevioFile(files[i].Name, fileType, files[i].FullName);
                         // The list only gains paths it does not already hold, so rescanning a
                         // folder leaves allVideoValrevioFile without duplicate paths. A file is
                         // still queued for display either way.
-                        if (list.FindIndex(x => x.path.Equals(fil[i].FullName)) == -1)
+                        if (list.FindIndex(x => x.path.Equals(files[i].FullName)) == -1)
                         {
                             list.Add(file);
                         }
@@ -695,13 +695,12 @@ public class FileListManager : MonoBehaviour
             }
         }
 
-        DirectoryInfo[] dii = dir.GetDirectories();
-        if (dii.Length != 0)
+        DirectoryInfo[] dirs = dir.GetDirectories();
+        if (dirs.Length != 0)
         {
-            for (int i = 0; i < dii.Length; i++)
+            for (int i = 0; i < dirs.Length; i++)
             {
-                string path0 = dii[i].FullName;
-                FindVideos(path0, list, false);
+                FindVideos(dirs[i].FullName, list, false);
             }
         }
     }

@@ -416,12 +416,12 @@ public class IndexContentManager : MonoBehaviour
         {
             Debug.Log("dev send ChangePlayListState 参数错误，请传递2个参数");
         }
-        int tmpIndex = (int)args[0];
-        bool tmpBool = (bool)args[1];
-        ValrevioVideo valrevioVideo = allValrevioVideo.Find(x => x.index == tmpIndex);
+        int index = (int)args[0];
+        bool playing = (bool)args[1];
+        ValrevioVideo valrevioVideo = allValrevioVideo.Find(x => x.index == index);
         if (valrevioVideo)
         {
-            valrevioVideo.ChangePlayState(tmpBool);
+            valrevioVideo.ChangePlayState(playing);
         }
     }
     public void SliderMoveUp()
@@ -704,8 +704,7 @@ public class IndexContentManager : MonoBehaviour
             // removed.
             if (tList != null)
             {
-                int i;
-                for (i = 0; i < tList.Count; i++)
+                for (int i = 0; i < tList.Count; i++)
                 {
                     allValrevioVideo.Remove(tList[i]);
                     VideoCount--;
@@ -736,8 +735,7 @@ public class IndexContentManager : MonoBehaviour
                     }
                     else
                     {
-                        bool tB = (bool)args[1];
-                        if (tB)
+                        if ((bool)args[1])
                         {
                             VALREVIO_Events_Player.Send(VALREVIO_Events_Player.EventsType.PlayListIndexChanged, index);
                         }

@@ -21,7 +21,7 @@ public class LightSetting : MonoBehaviour
     [SerializeField]
     private Slider lightSlider;
 
-    private float defautSliderValue = 0;
+    private float defaultSliderValue = 0;
 
     public Material mask;
     public Material lightM;
@@ -82,7 +82,7 @@ public class LightSetting : MonoBehaviour
         lightButton.norSprite = isLightOffNor;
         lightButton.hovSprite = isLightOffHov;
         lightButton.PointEnter();
-        defautSliderValue = lightSlider.value;
+        defaultSliderValue = lightSlider.value;
         mask.SetFloat("_Exposure", 0);
         LocalSettingManager.GetInstance().UpdateLocalSettingFile();
     }

@@ -49,7 +49,7 @@ public class MoreSettingUIManager : MonoBehaviour
 
     private void Awake()
     {
-        lightSlider.onValueChanged.AddListener(SliderValueChangeLigthEvent);
+        lightSlider.onValueChanged.AddListener(SliderValueChangeLightEvent);
     }
 
     private void OnEnable()
@@ -85,7 +85,7 @@ public class MoreSettingUIManager : MonoBehaviour
     /// 滑动条改变 更改亮度
     /// </summary>
     /// <param name="arg0"></param>
-    private void SliderValueChangeLigthEvent(float arg0)
+    private void SliderValueChangeLightEvent(float arg0)
     {
         #region 滑动条亮度
         // isFirstSet starts false and is never set true here, so this block and the 1f branch
@@ -127,24 +127,24 @@ public class MoreSettingUIManager : MonoBehaviour
         #region 按钮亮度
         for (int i = 0; i < ligthUIBtnColliders.Length; i++)
         {
-            PlayerUIButton_Collider ligthUIBtnColl = ligthUIBtnColliders[i];
+            PlayerUIButton_Collider lightUIBtnColl = ligthUIBtnColliders[i];
             // Buttons at or above the current index show the disabled sprite. A button that is
             // showing its hover sprite keeps it, and the new normal sprite only appears once the
             // hover ends.
             if (i >= lightValueIndex)
             {
-                ligthUIBtnColl.norSprite = disableSprite;
-                if (ligthUIBtnColl.targeImage.sprite != ligthUIBtnColl.hovSprite)
+                lightUIBtnColl.norSprite = disableSprite;
+                if (lightUIBtnColl.targeImage.sprite != lightUIBtnColl.hovSprite)
                 {
-                    ligthUIBtnColl.targeImage.sprite = disableSprite;
+                    lightUIBtnColl.targeImage.sprite = disableSprite;
                 }
             }
             else
             {
-                ligthUIBtnColl.norSprite = enableSprite;
-                if (ligthUIBtnColl.targeImage.sprite != ligthUIBtnColl.hovSprite)
+                lightUIBtnColl.norSprite = enableSprite;
+                if (lightUIBtnColl.targeImage.sprite != lightUIBtnColl.hovSprite)
                 {
-                    ligthUIBtnColl.targeImage.sprite = enableSprite;
+                    lightUIBtnColl.targeImage.sprite = enableSprite;
                 }
             }
         }

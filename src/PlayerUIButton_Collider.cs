@@ -96,7 +96,7 @@ public class PlayerUIButton_Collider : MonoBehaviour, IPointerEnterHandler, IPoi
     /// Current lift step, from 0 to moveTickTime. It is shared by both moves, so a reversal
     /// continues from the current height.
     /// </summary>
-    int tmpNum;
+    int moveStep;
 
     private void Awake()
     {
@@ -173,7 +173,7 @@ public class PlayerUIButton_Collider : MonoBehaviour, IPointerEnterHandler, IPoi
 
         if (bMoveUp)
         {
-            // The return timer is stopped first so the two moves do not fight over tmpNum.
+            // The return timer is stopped first so the two moves do not fight over moveStep.
             TimerManager.Instance.RemoveTimerEvent(moveOrgID);
             moveUpID = TimerManager.Instance.AddTimeEvent(MoveTargetY, 0, moveTickTime);
         }
@@ -301,18 +301,18 @@ public class PlayerUIButton_Collider : MonoBehaviour, IPointerEnterHandler, IPoi
 
     void MoveTargetY()
     {
-        tmpNum++;
+        moveStep++;
         // The lift is clamped at moveTickTime steps, which gives a full lift of moveOffsetY. For
         // example, step 5 of 10 gives 10 * 5 / 10 = 5 units up.
-        tmpNum = tmpNum > moveTickTime ? moveTickTime : tmpNum;
-        targeImage.transform.localPosition = new Vector3(orgLocalPos.x, orgLocalPos.y + tmpNum * moveOffsetY / moveTickTime, orgLocalPos.z);
+        moveStep = moveStep > moveTickTime ? moveTickTime : moveStep;
+        targeImage.transform.localPosition = new Vector3(orgLocalPos.x, orgLocalPos.y + moveStep * moveOffsetY / moveTickTime, orgLocalPos.z);
     }
     void MoveTargetOrg()
     {
-        tmpNum--;
+        moveStep--;
         // This clamps at 0, so the image never sinks below its rest position.
-        tmpNum = tmpNum < 0 ? 0 : tmpNum;
-        targeImage.transform.localPosition = new Vector3(orgLocalPos.x, orgLocalPos.y + tmpNum * moveOffsetY / moveTickTime, orgLocalPos.z);
+        moveStep = moveStep < 0 ? 0 : moveStep;
+        targeImage.transform.localPosition = new Vector3(orgLocalPos.x, orgLocalPos.y + moveStep * moveOffsetY / moveTickTime, orgLocalPos.z);
     }
 
     #region PointerHandler

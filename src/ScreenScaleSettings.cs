@@ -22,13 +22,13 @@ public class ScreenScaleSettings : MonoBehaviour
     private Vector2 screenSize;//4k视频大小
     private float videoWidth;
     private float videoHeight;
-    private Color yellow = new Color(1f, 0.3019608f, 0f, 1f);
+    private Color selectedColor = new Color(1f, 0.3019608f, 0f, 1f);
 
     void Awake()
     {
         // Entry 0 (default scale) starts as the highlighted selection; Start sets it again.
         screenScaleIndex = 0;
-        screenScaleTexts[0].color = yellow;
+        screenScaleTexts[0].color = selectedColor;
         for (int i = 1; i < screenScaleTexts.Length; i++)
         {
             screenScaleTexts[i].color = Color.white;
@@ -141,7 +141,7 @@ public class ScreenScaleSettings : MonoBehaviour
     void Start()
     {
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.PlayNewVideo, SettingDefaultScreenScale);
-        screenScaleTexts[0].color = yellow;
+        screenScaleTexts[0].color = selectedColor;
         screenScaleIndex = 0;
         screenSize = screen2D.sizeDelta;
     }
@@ -163,7 +163,7 @@ public class ScreenScaleSettings : MonoBehaviour
     {
         if (screenScaleIndex == index)
         {
-            screenScaleTexts[index].color = yellow;
+            screenScaleTexts[index].color = selectedColor;
         }
         else
         {

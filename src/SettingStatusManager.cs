@@ -8,7 +8,7 @@ public class SettingStatusManager {
   public bool AngleStatus = false;
   public bool VideoPlayStatus = false;
 
-  public bool ReSetUiPostion;
+  public bool ResetUiPosition;
 
   public string currentSystem = "0.0";
   /// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Drives the re-center press: while ReSetUiPostion is set, a progress ring fills over recenterTime
+/// Drives the re-center press: while ResetUiPosition is set, a progress ring fills over recenterTime
 /// seconds and the view is re-centered every frame until it is full.
 /// </summary>
 public class SettingsManager : MonoBehaviour
@@ -33,7 +33,7 @@ public class SettingsManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (SettingStatusManager.GetInstance().ReSetUiPostion == true)
+        if (SettingStatusManager.GetInstance().ResetUiPosition == true)
         {
             progressImage.enabled = true;
             // Dividing by recenterTime makes the fill reach 1 after that many seconds, e.g. 3 s at
@@ -46,7 +46,7 @@ public class SettingsManager : MonoBehaviour
 
             if (progressImage.fillAmount >= 1)
             {
-                SettingStatusManager.GetInstance().ReSetUiPostion = false;
+                SettingStatusManager.GetInstance().ResetUiPosition = false;
                 HidePressProgress();
             }
         }
@@ -83,7 +83,7 @@ public class SettingsManager : MonoBehaviour
     /// </summary>
     public void OnResetCenterClick()
     {
-        SettingStatusManager.GetInstance().ReSetUiPostion = true;
+        SettingStatusManager.GetInstance().ResetUiPosition = true;
         isRecenter = true;
     }
     IEnumerator AsyncHideRemindMsg()
@@ -108,6 +108,6 @@ public class SettingsManager : MonoBehaviour
         progressTimer = 0;
         progressImage.enabled = false;
         isRecenter = false;
-        SettingStatusManager.GetInstance().ReSetUiPostion = false;
+        SettingStatusManager.GetInstance().ResetUiPosition = false;
     }
 }

@@ -30,10 +30,9 @@ public class SpeedSetting : MonoBehaviour
     float[] speedValues = { 0.5f, 1f, 1.25f, 1.5f, 2f };
     int speedIndex = 1;
     /// <summary>
-    /// The multiply by 1 changes nothing, so the components are 1, about 0.30 and 0. This marks the
-    /// selected speed.
+    /// Marks the selected speed.
     /// </summary>
-    Color yellow = new Color(255*1/ 255f, 77*1/ 255f, 0* 1/ 255f,1);
+    Color selectedColor = new Color(1f, 77 / 255f, 0f, 1);
 
     public void OnClick_0_5_Speed()
     {
@@ -122,7 +121,7 @@ public class SpeedSetting : MonoBehaviour
         // 1x even while the panel is disabled.
         VALREVIO_Events_Player.Listen(VALREVIO_Events_Player.EventsType.PlayNewVideo, SettingDefaultSpeed);
         // Index 1 is the 1x entry in speedValues, so the highlight matches the default rate.
-        speedTexts[1].color = yellow;
+        speedTexts[1].color = selectedColor;
         speedIndex = 1;
         SecondLevelUI.GetInstance.AddSecondObj(bg);
     }
@@ -174,14 +173,14 @@ public class SpeedSetting : MonoBehaviour
     public void OnEnterBtnEvent(int index)
     {
         // The hovered entry always turns white, including the selected one. OnOutBtnEvent puts the
-        // yellow back.
+        // highlight back.
         speedTexts[index].color = Color.white;
     }
     public void OnOutBtnEvent(int index)
     {
         if (speedIndex == index)
         {
-            speedTexts[index].color = yellow;
+            speedTexts[index].color = selectedColor;
         }
         else
         {
@@ -190,7 +189,7 @@ public class SpeedSetting : MonoBehaviour
     }
     public void OnBtnClickEvent(int index)
     {
-        // This clears the highlight on the previous entry. The new one is coloured yellow by
+        // This clears the highlight on the previous entry. The new one is highlighted by
         // OnOutBtnEvent when the pointer leaves it.
         speedTexts[speedIndex].color = Color.white;
         speedIndex = index;

@@ -337,9 +337,9 @@ public class UIAboutManagr : MonoBehaviour
                 }
                 isOperationSuccess = true;
             }
-            if (SettingStatusManager.GetInstance().ReSetUiPostion == true)
+            if (SettingStatusManager.GetInstance().ResetUiPosition == true)
             {
-                SettingStatusManager.GetInstance().ReSetUiPostion = false;
+                SettingStatusManager.GetInstance().ResetUiPosition = false;
                 isOperationSuccess = true;
             }
 

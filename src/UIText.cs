@@ -17,10 +17,10 @@ public class UIText : MonoBehaviour {
     {
         if(!string.IsNullOrEmpty(key))
         {
-           string temp= LanguageManager.Instance.LanguageSetUIText(key);
-            if(!string.IsNullOrEmpty(temp))
+           string text= LanguageManager.Instance.LanguageSetUIText(key);
+            if(!string.IsNullOrEmpty(text))
             {
-                this.GetComponent<TextMeshProUGUI>().text = temp;
+                this.GetComponent<TextMeshProUGUI>().text = text;
             }
         }
     }

@@ -34,7 +34,7 @@ public class ValrevioVideo : MonoBehaviour {
     bool isInvalid;
 
     int timerId;
-    float tmpCount;
+    float moveStep;
     private void Awake()
     {
         Init();
@@ -182,21 +182,21 @@ public class ValrevioVideo : MonoBehaviour {
     //编辑状态下的左右移动
     void MoveLeft()
     {
-        // tmpCount runs from 0 to 10; at 10, the time text moves 50 units and the name 25.
-        tmpCount--;
+        // moveStep runs from 0 to 10; at 10, the time text moves 50 units and the name 25.
+        moveStep--;
         // Stops at 0, so leaving edit mode before the move right has finished ends at the start.
-        tmpCount = tmpCount < 0 ? 0 : tmpCount;
-        Vector3 targetMove = tmpCount / 10f * new Vector3(moveOffsetX, 0, 0) ;
+        moveStep = moveStep < 0 ? 0 : moveStep;
+        Vector3 targetMove = moveStep / 10f * new Vector3(moveOffsetX, 0, 0) ;
         nameTextMask.transform.localPosition = nameLocalPos + targetMove/2;
         videoTimeText.transform.localPosition = videoTimeLocalPos + targetMove;
     }
 
     void MoveRight()
     {
-        tmpCount++;
+        moveStep++;
         // Stops at 10, so entering edit mode before the move left has finished ends at the offset.
-        tmpCount = tmpCount > 10f ? 10f : tmpCount;
-        Vector3 targetMove = tmpCount / 10f * new Vector3(moveOffsetX, 0, 0);
+        moveStep = moveStep > 10f ? 10f : moveStep;
+        Vector3 targetMove = moveStep / 10f * new Vector3(moveOffsetX, 0, 0);
         nameTextMask.transform.localPosition = nameLocalPos + targetMove/2;
         videoTimeText.transform.localPosition = videoTimeLocalPos + targetMove;
 

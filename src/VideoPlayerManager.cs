@@ -980,11 +980,11 @@ public class VideoPlayerManager : MonoBehaviour
 
         isChangePlaySlider = true;
 
-        float value1 = (value * allPlayTime);
-        float h1 = (int)value1 / 3600;
-        float f1 = (int)(value1 - h1 * 3600) / 60;
-        float s1 = (int)(value1 - h1 * 3600 - f1 * 60);
-        return h1.ToString("#00") + ":" + f1.ToString("#00") + ":" + s1.ToString("#00");
+        float time = value * allPlayTime;
+        float hours = (int)time / 3600;
+        float minutes = (int)(time - hours * 3600) / 60;
+        float seconds = (int)(time - hours * 3600 - minutes * 60);
+        return hours.ToString("#00") + ":" + minutes.ToString("#00") + ":" + seconds.ToString("#00");
     }
 
 

@@ -345,7 +345,7 @@ public class SettingsTests : SceneTest
         Seconds(1.6f);
         Assert.False(ring.enabled);
         Assert.Equal(0f, ring.fillAmount);
-        Assert.False(SettingStatusManager.GetInstance().ReSetUiPostion);
+        Assert.False(SettingStatusManager.GetInstance().ResetUiPosition);
         head.rotation = Quaternion.Euler(0, -25, 0);
         Frames(1);
         Assert.False(ui.rotation == head.rotation);

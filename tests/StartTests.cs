@@ -105,7 +105,7 @@ public class ReturnAndQuitTests : SceneTest
         Return();
         Assert.False(SettingStatusManager.GetInstance().AngleStatus);
         Assert.False(PlayListSettingManager.InEditorState);
-        Assert.False(SettingStatusManager.GetInstance().ReSetUiPostion);
+        Assert.False(SettingStatusManager.GetInstance().ResetUiPosition);
         Assert.False(Find<UnityEngine.UI.Image>("UI/CanvasSettings/Settings/Progress").enabled);
         Assert.False(Find("UI/QuitPanel").activeSelf);
 
